@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// IAPScript maps InApp to "Managed" and every other value to "Unmanaged".
+/// </summary>
+public enum SkuType
+{
+	InApp, 
+	Subscription
+}
