@@ -52,7 +52,7 @@ public class HairColorPopupController : BasePopUp {
         // Killing earlier tweens stops repeated shows from stacking scroll animations.
         m_scrollContent.DOKill();
         m_scrollContent.DOAnchorPosY(0, 1.0f).SetDelay(0.1f).SetEase(Ease.OutBack);
-        GameAudio.Instance.PlayVO(Init.VoId.VO_Hair_Color);
+        GameAudio.Instance.PlayVO(GameAudio.VOType.VO_Hair_Color);
     }
 
     public void OnItemClick(Transform tf)
@@ -78,8 +78,8 @@ public class HairColorPopupController : BasePopUp {
     protected override void OnUnlockContents()
     {
         Transform container = m_scrollItems;
-        UITouchLock[] locks = container.GetComponentsInChildren<UITouchLock>(true);
-        foreach (UITouchLock l in locks) {
+        MapTouchLock[] locks = container.GetComponentsInChildren<MapTouchLock>(true);
+        foreach (MapTouchLock l in locks) {
             // Only items locked behind the Full_Decora purchase are unlocked here.
             if (l.iapShopType == IapPopup.IapShopType.Full_Decora) {
                 l.Unlock();

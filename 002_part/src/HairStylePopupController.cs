@@ -40,9 +40,9 @@ public class HairStylePopupController : BasePopUp {
             // Lock ids are 1-based per slot and keyed by the theme char, so each theme keeps its
             // own lock state for the same slot.
             string itemtouchlockStr = StringKit.CombineString(new string[] { "lv1_pop_style_", charr, "_", (i + 1).ToString() });
-            // Every image must sit directly under an object carrying UITouchLock; a missing
+            // Every image must sit directly under an object carrying MapTouchLock; a missing
             // component throws here.
-            var sscript = m_images[i].transform.parent.GetComponent<UITouchLock>();
+            var sscript = m_images[i].transform.parent.GetComponent<MapTouchLock>();
             sscript.id = itemtouchlockStr;
             sscript.ReloadLockState();
         }
@@ -122,7 +122,7 @@ public class HairStylePopupController : BasePopUp {
     {
         Transform c = m_scrollItems;
         // Inactive items are included so content hidden at unlock time is unlocked too.
-        var arr = c.GetComponentsInChildren<UITouchLock>(true);
+        var arr = c.GetComponentsInChildren<MapTouchLock>(true);
         foreach (var i in arr)
         {
             // Only items sold under the Full_Decora shop type are unlocked; others keep their

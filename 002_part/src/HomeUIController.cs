@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using DG.Tweening;
 using UnityEngine.UI;
-using EnhancedUI.EnhancedScroller;
 using Bone2D;
 
 public class HomeUIController : BaseView
@@ -275,6 +274,8 @@ public class HomeUIController : BaseView
     public void OnClickRateus()
     {
         GameAudio.Instance.PlayCommonButton();
+        PlayerPrefs.SetInt("RateUsClicked", 1);
+        PluginManager.Instance.RateUs();
     }
 
     public void OnTestClick()
@@ -284,5 +285,7 @@ public class HomeUIController : BaseView
 
     public void OnClickShop ()
     {
+        GameAudio.Instance.PlayCommonButton();
+        BasePopUp.ShowGameCanvas<IapPopup>("IapPopup", btn_shop);
     }
 }

@@ -44,7 +44,7 @@ public class MakeupManager : GamePageManager {
     protected override void Init () {
         LoadSceneImages();
         
-        if (GameConfig.sceneStepTest == GameConfig.TestStep.None) {
+        if (GameConfig.sceneStepTest == GameConfig.SceneStepTest.NO_TEST) {
             m_testStep = TestStep.None;
         }
         

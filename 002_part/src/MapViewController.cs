@@ -228,6 +228,7 @@ public class MapViewController : BaseView {
 
     void InitDO()
     {
+        SpriteLayerInputManager.Instance.OnTouchDown += OnClick;
     }
 
     bool IsFirstState()
@@ -237,7 +238,7 @@ public class MapViewController : BaseView {
 
     public IEnumerator StartAnim()
     {
-        GameAudio.Instance.PlayVO(GameAudio.VO_Map);
+        GameAudio.Instance.PlayVO(GameAudio.VOType.VO_Map);
 
         // Arriving from home scrolls the whole map right to left; otherwise it centres on the
         // current map.
@@ -275,5 +276,9 @@ public class MapViewController : BaseView {
 
     private void OnDisable()
     {
+        if (SpriteLayerInputManager.Instance)
+        {
+            SpriteLayerInputManager.Instance.OnTouchDown -= OnClick;
+        }
     }
 }

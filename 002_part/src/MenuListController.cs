@@ -304,6 +304,8 @@ public class MenuListController : MonoBehaviour
 				break;
 			case "ButtonRateus":
 				GameAudio.Instance.PlayCommonButton();
+				PlayerPrefs.SetInt("RateUsClicked", 1);
+				PluginManager.Instance.RateUs();
 				break;
 			case "ButtonHome":
 				GameAudio.Instance.PlayCommonButton();

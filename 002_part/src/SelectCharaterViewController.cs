@@ -45,7 +45,7 @@ public class SelectCharaterUIController : BaseView
 	public void UnlockLevels()
 	{
 		var parent = TransformKit.findChild (transform, "Charaters");
-		UITouchLock3[] locker = parent.GetComponentsInChildren<UITouchLock3> (true);
+		MapTouchLock[] locker = parent.GetComponentsInChildren<MapTouchLock> (true);
 		for (int i = 0; i < locker.Length; i++) 
 		{
 			// Only characters tied to the full-level purchase are unlocked; other lock types stay

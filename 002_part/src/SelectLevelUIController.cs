@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SelectLevelUIController : BaseView
+{
+    public void Init()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SelectLevelViewController : BaseView
+{
+    public void Init()
+    {
+    }
+}

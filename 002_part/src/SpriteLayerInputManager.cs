@@ -1,0 +1,40 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Taps on the sprites' 2D colliders (the map camera holds it): raises OnTouchDown with the object
+/// tapped.
+/// </summary>
+public class SpriteLayerInputManager : MonoBehaviour
+{
+    public class TouchEvent
+    {
+        public GameObject pointerOnObject;
+    }
+
+    public static SpriteLayerInputManager Instance;
+
+    public event Action<TouchEvent> OnTouchDown;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void Update()
+    {
+        if (!Input.GetMouseButtonDown(0) || OnTouchDown == null)
+        {
+            return;
+        }
+
+        Vector3 worldPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Collider2D hit = Physics2D.OverlapPoint(worldPos);
+        if (hit)
+        {
+            TouchEvent evt = new TouchEvent();
+            evt.pointerOnObject = hit.gameObject;
+            OnTouchDown(evt);
+        }
+    }
+}
