@@ -24,12 +24,10 @@ namespace UnityEngine
         internal static readonly List<KeyValuePair<Object, double>> s_DestroyQueue = new List<KeyValuePair<Object, double>>();
         internal static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
         static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
-        static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
         internal static bool s_SuppressAwake;
         internal static string s_ActiveScene = "";
         static string s_PendingScene;
-        static LoadSceneMode s_PendingMode;
-        static AsyncOperation s_PendingOp;
 
         internal sealed class Invocation
         {
@@ -51,10 +49,10 @@ namespace UnityEngine
             s_DestroyQueue.Clear(); s_Assets.Clear(); s_Scenes.Clear();
             s_SuppressAwake = false;
             s_ActiveScene = "";
-            s_PendingScene = null; s_PendingOp = null;
+            s_PendingScene = null;
             SceneManager.ClearEvents();
             Input.Reset();
-            Time.s_Frame = 0; Time.s_Time = 0; Time.s_Unscaled = 0; Time.timeScale = 1f;
+            Time.s_Frame = 0; Time.s_Time = 0; Time.timeScale = 1f;
             DG.Tweening.DOTween.Clear();
             openedURL = null;
             quitRequested = false;
@@ -95,13 +93,7 @@ namespace UnityEngine
         {
             Time.s_Frame++;
             Time.s_Time += Time.deltaTime;
-            Time.s_Unscaled += FrameTime;
-            if (s_PendingScene != null && (s_PendingOp == null || s_PendingOp.allowSceneActivation))
-            {
-                var op = s_PendingOp;
-                s_PendingOp = null;
-                LoadNow(s_PendingScene, s_PendingMode, op);
-            }
+            if (s_PendingScene != null) LoadNow(s_PendingScene);
             Input.NextFrame();
 
             for (int i = 0; i < s_Behaviours.Count; i++)
@@ -154,22 +146,14 @@ namespace UnityEngine
 
         // ---- scenes ----
 
-        internal static void RequestScene(string name, LoadSceneMode mode, AsyncOperation op)
-        {
-            s_PendingScene = name;
-            s_PendingMode = mode;
-            s_PendingOp = op;
-        }
+        internal static void RequestScene(string name) { s_PendingScene = name; }
 
-        static void LoadNow(string name, LoadSceneMode mode, AsyncOperation op)
+        static void LoadNow(string name)
         {
             s_PendingScene = null;
-            if (mode == LoadSceneMode.Single)
-            {
-                foreach (var go in s_Objects.ToArray())
-                    if (go.m_Transform.m_Parent == null && !go.m_DontDestroy && !go.m_IsPrefab) DestroyNow(go);
-                s_ActiveScene = name;
-            }
+            foreach (var go in s_Objects.ToArray())
+                if (go.m_Transform.m_Parent == null && !go.m_DontDestroy && !go.m_IsPrefab) DestroyNow(go);
+            s_ActiveScene = name;
             // Like a scene file: every object exists before any Awake runs.
             Action build;
             if (s_Scenes.TryGetValue(name, out build))
@@ -180,8 +164,7 @@ namespace UnityEngine
                 foreach (var go in s_Objects.ToArray())
                     if (go.m_Transform.m_Parent == null && go.activeInHierarchy) SetHierarchyActive(go, true);
             }
-            if (op != null) op.m_Done = true;
-            SceneManager.RaiseLoaded(new Scene(name), mode);
+            SceneManager.RaiseLoaded(new Scene(name), LoadSceneMode.Single);
         }
 
         // ---- lifecycle ----
@@ -256,7 +239,7 @@ namespace UnityEngine
 
         internal static MethodInfo FindMethod(Type type, string name)
         {
-            string key = type.AssemblyQualifiedName + ":" + name;
+            var key = (type, name);
             MethodInfo m;
             if (s_Methods.TryGetValue(key, out m)) return m;
             for (var t = type; t != null && t != typeof(MonoBehaviour) && m == null; t = t.BaseType)

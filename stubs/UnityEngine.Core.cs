@@ -47,14 +47,9 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, false, null, null); }
         public static Object Instantiate(Object original, Transform parent) { return Cloner.Instantiate(original, parent, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Instantiate(original, null, true, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Cloner.Instantiate(original, parent, true, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
         // At the end of the frame (or t seconds later); until then the object still tests non-null.
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -63,7 +58,6 @@ namespace UnityEngine
             if (!IsNull(obj)) Host.s_DestroyQueue.Add(new KeyValuePair<Object, double>(obj, Time.s_Time + t));
         }
         public static void DestroyImmediate(Object obj) { Host.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { Host.DestroyNow(obj); }
 
         // Only a root object survives a scene load; a child goes with its root.
         public static void DontDestroyOnLoad(Object target)
@@ -102,7 +96,6 @@ namespace UnityEngine
         [NonSerialized] internal bool m_Destroying;
         string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, null) { }
         public GameObject(string name, params Type[] components)
         {
@@ -123,10 +116,7 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return m_Transform; } }
-        public GameObject gameObject { get { return this; } }
-        public int layer { get; set; }
         public string tag { get { return m_Tag; } set { m_Tag = value; } }
-        public bool CompareTag(string tag) { return m_Tag == tag; }
         public bool activeSelf { get { return m_ActiveSelf; } }
         public bool activeInHierarchy
         {
@@ -155,8 +145,7 @@ namespace UnityEngine
             if (t == typeof(RectTransform)) return MakeRectTransform();
             if (t.IsDefined(typeof(DisallowMultipleComponent), true) && GetComponent(t) != null) return null;
             foreach (RequireComponent rc in t.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && !req.IsAbstract && GetComponent(req) == null) AddComponent(req, wake);
+                if (!rc.m_Type0.IsAbstract && GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0, wake);
             var c = (Component)Activator.CreateInstance(t, true);
             c.m_GameObject = this;
             m_Components.Add(c);
@@ -195,10 +184,6 @@ namespace UnityEngine
             var l = new List<T>();
             foreach (var c in m_Components) if (c is T t) l.Add(t);
             return l.ToArray();
-        }
-        public Component[] GetComponents(Type type)
-        {
-            return m_Components.FindAll(c => type.IsInstanceOfType(c)).ToArray();
         }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive)
@@ -251,11 +236,6 @@ namespace UnityEngine
             foreach (var go in Host.s_Objects.ToArray()) if (go.m_Tag == tag && go.activeInHierarchy) return go;
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return Host.s_Objects.FindAll(go => go.m_Tag == tag && go.activeInHierarchy).ToArray();
-        }
     }
 
     public class Component : Object
@@ -265,7 +245,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject.m_Transform; } }
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
-        public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
@@ -380,12 +359,6 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string n) { return Find(n); }
-        public bool IsChildOf(Transform parent)
-        {
-            for (var t = this; t != null; t = t.m_Parent) if (t == parent) return true;
-            return false;
-        }
-
         List<Transform> Siblings { get { return m_Parent != null ? m_Parent.m_Children : null; } }
         public int GetSiblingIndex()
         {
@@ -400,7 +373,6 @@ namespace UnityEngine
             s.Insert(Math.Max(0, Math.Min(index, s.Count)), this);
         }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
     }
 
     // anchoredPosition is the x,y of localPosition; the other rect values are plain.
@@ -511,17 +483,16 @@ namespace UnityEngine
             if (routine == null) throw new NullReferenceException("routine is null");
             if (!m_GameObject.activeInHierarchy || m_Destroyed)
             {
-                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + m_GameObject.m_Name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { m_Owner = this, m_Name = name, m_Root = routine };
+            var c = new Coroutine { m_Owner = this, m_Name = name };
             c.m_Stack.Push(routine);
             Host.s_Coroutines.Add(c);
             Host.Step(c);
             return c;
         }
         public void StopCoroutine(string methodName) { StopWhere(c => c.m_Name == methodName); }
-        public void StopCoroutine(IEnumerator routine) { StopWhere(c => c.m_Root == routine); }
         public void StopCoroutine(Coroutine routine) { StopWhere(c => c == routine); }
         public void StopAllCoroutines() { StopWhere(c => true); }
         void StopWhere(Predicate<Coroutine> match)
@@ -537,9 +508,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() { Host.s_Invokes.RemoveAll(i => i.owner == this); }
         public void CancelInvoke(string methodName) { Host.s_Invokes.RemoveAll(i => i.owner == this && i.name == methodName); }
-        public bool IsInvoking(string methodName) { return Host.s_Invokes.Exists(i => i.owner == this && i.name == methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction
@@ -555,25 +523,10 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitUntil : YieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitUntil(Func<bool> predicate) { m_Predicate = predicate; }
-        internal override bool keepWaiting { get { return !m_Predicate(); } }
-    }
-
-    public sealed class WaitWhile : YieldInstruction
-    {
-        readonly Func<bool> m_Predicate;
-        public WaitWhile(Func<bool> predicate) { m_Predicate = predicate; }
-        internal override bool keepWaiting { get { return m_Predicate(); } }
-    }
-
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
         internal string m_Name;
-        internal IEnumerator m_Root;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal bool m_Done;
         internal object m_Wait;
@@ -636,7 +589,6 @@ namespace UnityEngine
             map[src] = go;
             go.m_ActiveSelf = src.m_ActiveSelf;
             go.tag = src.tag;
-            go.layer = src.layer;
             Transform s = src.m_Transform, d = go.m_Transform;
             map[s] = d;
             d.m_LocalPosition = s.m_LocalPosition; d.m_LocalRotation = s.m_LocalRotation;

@@ -13,16 +13,9 @@ namespace UnityEngine.EventSystems
         public static EventSystem current { get; set; }
         void OnEnable() { current = this; }
         void OnDisable() { if (current == this) current = null; }
-        public bool IsPointerOverGameObject() { return false; }
     }
 
-    public abstract class AbstractEventData
-    {
-        public bool used { get; private set; }
-        public void Use() { used = true; }
-    }
-
-    public class BaseEventData : AbstractEventData
+    public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
     }
@@ -33,13 +26,10 @@ namespace UnityEngine.EventSystems
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
-        public int pointerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 pressPosition { get; set; }
         public Vector2 delta { get; set; }
         public InputButton button { get; set; }
-        public int clickCount { get; set; }
-        public bool dragging { get; set; }
     }
 
     public interface IEventSystemHandler { }

@@ -8,13 +8,13 @@ using System.IO.Compression;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, BGRA32 = 14, ETC_RGB4 = 34 }
+    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
     public class Texture : Object
     {
         internal int m_Width, m_Height;
-        public virtual int width { get { return m_Width; } set { m_Width = value; } }
-        public virtual int height { get { return m_Height; } set { m_Height = value; } }
+        public int width { get { return m_Width; } }
+        public int height { get { return m_Height; } }
     }
 
     public sealed class Texture2D : Texture
@@ -44,7 +44,6 @@ namespace UnityEngine
             y = Mathf.Clamp(y, 0, m_Height - 1);
             return m_Pixels[y * m_Width + x];
         }
-        public Color GetPixelBilinear(float u, float v) { return GetPixel((int)(u * m_Width), (int)(v * m_Height)); }
         public void SetPixel(int x, int y, Color color)
         {
             if (x >= 0 && y >= 0 && x < m_Width && y < m_Height) m_Pixels[y * m_Width + x] = color;
@@ -63,21 +62,16 @@ namespace UnityEngine
             for (int j = 0; j < blockHeight; j++)
                 Array.Copy(colors, j * blockWidth, m_Pixels, (y + j) * m_Width + x, blockWidth);
         }
-        public Color32[] GetPixels32() { return Array.ConvertAll(m_Pixels, c => (Color32)c); }
-        public void SetPixels32(Color32[] colors) { for (int i = 0; i < m_Pixels.Length; i++) m_Pixels[i] = colors[i]; }
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
         public void Compress(bool highQuality) { }
-        public bool Resize(int width, int height)
+        void Resize(int width, int height)
         {
             m_Width = width; m_Height = height;
             m_Pixels = new Color[width * height];
-            return true;
         }
 
         // Nothing is rendered: the region reads back as the clear colour.
-        public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, true); }
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps)
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
         {
             for (int y = 0; y < (int)source.height; y++)
                 for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, Color.clear);
@@ -200,7 +194,6 @@ namespace UnityEngine
     {
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Rect textureRect { get { return rect; } }
         public Vector2 pivot { get; private set; }   // in pixels, like Unity
         public float pixelsPerUnit { get; private set; }
         public Bounds bounds
@@ -229,39 +222,33 @@ namespace UnityEngine
     public class Material : Object
     {
         Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
-        Dictionary<string, Color> m_Colors = new Dictionary<string, Color>();
         public Shader shader { get; set; }
+        public Color color { get; set; } = Color.white;
 
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source)
         {
             shader = source.shader;
+            color = source.color;
             m_Name = source.m_Name;
             m_Textures = new Dictionary<string, Texture>(source.m_Textures);
-            m_Colors = new Dictionary<string, Color>(source.m_Colors);
         }
         internal override Object CloneAsset() { return new Material(this); }
 
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
         public Texture GetTexture(string name) { Texture t; return m_Textures.TryGetValue(name, out t) ? t : null; }
-        public void SetColor(string name, Color value) { m_Colors[name] = value; }
-        public Color GetColor(string name) { Color c; return m_Colors.TryGetValue(name, out c) ? c : Color.white; }
     }
 
     public class Renderer : Component
     {
         [SerializeField] bool m_Enabled = true;
         [SerializeField] int m_SortingOrder;
-        [SerializeField] string m_SortingLayerName = "Default";
         [SerializeField] Material m_Material;
         [NonSerialized] bool m_OwnMaterial;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public bool isVisible { get { return m_Enabled && gameObject.activeInHierarchy; } }
         public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
-        public string sortingLayerName { get { return m_SortingLayerName; } set { m_SortingLayerName = value; } }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
         public Material sharedMaterial { get { return m_Material; } set { m_Material = value; m_OwnMaterial = false; } }
         // Like Unity: the first read gives this renderer its own copy.
@@ -286,7 +273,7 @@ namespace UnityEngine
     {
         [SerializeField] Sprite m_Sprite;
         [SerializeField] Color m_Color = Color.white;
-        [SerializeField] bool m_FlipX, m_FlipY;
+        [SerializeField] bool m_FlipX;
         [SerializeField] Vector2 m_Size = Vector2.one;
         [SerializeField] SpriteDrawMode m_DrawMode;
 
@@ -297,7 +284,6 @@ namespace UnityEngine
         }
         public Color color { get { return m_Color; } set { m_Color = value; } }
         public bool flipX { get { return m_FlipX; } set { m_FlipX = value; } }
-        public bool flipY { get { return m_FlipY; } set { m_FlipY = value; } }
         public SpriteDrawMode drawMode { get { return m_DrawMode; } set { m_DrawMode = value; } }
         public Vector2 size { get { return m_Size; } set { m_Size = value; } }
 
@@ -320,9 +306,6 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         [SerializeField] float m_OrthographicSize = 5f;
-        [SerializeField] bool m_Orthographic = true;
-        [SerializeField] Color m_BackgroundColor = new Color(0.192f, 0.302f, 0.475f, 0f);
-        [SerializeField] float m_Depth;
 
         public static Camera main
         {
@@ -338,12 +321,6 @@ namespace UnityEngine
             }
         }
         public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
-        public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
-        public Color backgroundColor { get { return m_BackgroundColor; } set { m_BackgroundColor = value; } }
-        public float depth { get { return m_Depth; } set { m_Depth = value; } }
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public int pixelWidth { get { return Screen.width; } }
-        public int pixelHeight { get { return Screen.height; } }
 
         float UnitsPerPixel { get { return 2f * m_OrthographicSize / Screen.height; } }
         public Vector3 ScreenToWorldPoint(Vector3 position)
@@ -360,34 +337,14 @@ namespace UnityEngine
         }
     }
 
+    // State only; Play and Stop take the child systems along, as in Unity.
     public sealed class ParticleSystem : Component
     {
-        [SerializeField] bool m_Loop = true;
-        [SerializeField] float m_Duration = 5f;
-        [NonSerialized] bool m_Playing, m_Paused;
-        [NonSerialized] double m_Start;
+        [NonSerialized] bool m_Playing;
 
-        public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-        public float duration { get { return m_Duration; } }
-        public bool isPlaying { get { return m_Playing && !m_Paused && (m_Loop || Time.s_Time - m_Start < m_Duration); } }
-        public bool isPaused { get { return m_Paused; } }
-        public bool isStopped { get { return !isPlaying && !m_Paused; } }
-
-        public void Play() { Play(true); }
-        public void Play(bool withChildren)
-        {
-            foreach (var p in Systems(withChildren))
-            {
-                if (!p.m_Paused) p.m_Start = Time.s_Time;
-                p.m_Playing = true; p.m_Paused = false;
-            }
-        }
-        public void Stop() { Stop(true); }
-        public void Stop(bool withChildren) { foreach (var p in Systems(withChildren)) { p.m_Playing = false; p.m_Paused = false; } }
-        public void Pause() { Pause(true); }
-        public void Pause(bool withChildren) { foreach (var p in Systems(withChildren)) if (p.isPlaying) p.m_Paused = true; }
-        public void Clear() { }
-        ParticleSystem[] Systems(bool withChildren) { return withChildren ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this }; }
+        public bool isPlaying { get { return m_Playing; } }
+        public void Play() { foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.m_Playing = true; }
+        public void Stop() { foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.m_Playing = false; }
     }
 
     public struct AnimatorStateInfo
@@ -395,7 +352,6 @@ namespace UnityEngine
         internal string m_Name;
         internal float m_NormalizedTime;
         public bool IsName(string name) { return m_Name == name || (m_Name != null && m_Name.EndsWith("." + name)); }
-        public float normalizedTime { get { return m_NormalizedTime; } }
     }
 
     // State only: the state last played per layer and the parameters.
@@ -403,7 +359,6 @@ namespace UnityEngine
     {
         [NonSerialized] readonly Dictionary<int, AnimatorStateInfo> m_States = new Dictionary<int, AnimatorStateInfo>();
         [NonSerialized] readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
-        public float speed { get; set; } = 1f;
 
         public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
         public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
@@ -418,17 +373,12 @@ namespace UnityEngine
         }
         public void SetBool(string name, bool value) { m_Params[name] = value; }
         public bool GetBool(string name) { object v; return m_Params.TryGetValue(name, out v) && v is bool b && b; }
-        public void SetInteger(string name, int value) { m_Params[name] = value; }
-        public int GetInteger(string name) { object v; return m_Params.TryGetValue(name, out v) && v is int i ? i : 0; }
-        public void SetFloat(string name, float value) { m_Params[name] = value; }
-        public float GetFloat(string name) { object v; return m_Params.TryGetValue(name, out v) && v is float f ? f : 0f; }
         public void SetTrigger(string name) { m_Params[name] = true; }
-        public void ResetTrigger(string name) { m_Params[name] = false; }
     }
 
     // Loads a local file (file:// or a path), done the next frame. Image files that cannot be decoded
     // give an 8x8 blank placeholder, like Unity's failed load; a missing file sets error.
-    public sealed class WWW : YieldInstruction, IDisposable
+    public sealed class WWW : YieldInstruction
     {
         readonly int m_Frame;
         byte[] m_Bytes;
@@ -443,7 +393,6 @@ namespace UnityEngine
         }
         public string url { get; private set; }
         public bool isDone { get { return Time.s_Frame > m_Frame; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
         internal override bool keepWaiting { get { return !isDone; } }
 
         void Load()
@@ -457,7 +406,6 @@ namespace UnityEngine
         }
         public string error { get { Load(); return m_Error; } }
         public byte[] bytes { get { Load(); return m_Bytes ?? new byte[0]; } }
-        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
         public Texture2D texture
         {
             get
@@ -471,6 +419,5 @@ namespace UnityEngine
                 return m_Texture;
             }
         }
-        public void Dispose() { }
     }
 }

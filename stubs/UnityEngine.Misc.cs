@@ -1,5 +1,5 @@
 // Plain stand-in for part of the Unity engine: Application, PlayerPrefs, Input, Time, Screen, Debug,
-// Resources, AsyncOperation, the attributes, the enums and AndroidJavaClass/AndroidJavaObject.
+// Resources, the attributes, the enums and AndroidJavaClass/AndroidJavaObject.
 // Nothing is drawn or heard; the state the game reads back is real.
 using System;
 using System.Collections.Generic;
@@ -11,12 +11,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Menu = 319,
-        Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
-    }
+    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
 
     // OpenURL and Quit only record what was asked, in Host.openedURL and Host.quitRequested.
     public static class Application
@@ -25,8 +20,6 @@ namespace UnityEngine
 
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static bool isMobilePlatform { get { return false; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; } = -1;
         public static string persistentDataPath { get { return s_PersistentDataPath; } }
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
@@ -143,13 +136,11 @@ namespace UnityEngine
     public static class Time
     {
         internal static int s_Frame;
-        internal static double s_Time, s_Unscaled;
+        internal static double s_Time;
 
         public static float time { get { return (float)s_Time; } }
         public static float deltaTime { get { return Host.FrameTime * timeScale; } }
-        public static float unscaledTime { get { return (float)s_Unscaled; } }
-        public static float unscaledDeltaTime { get { return Host.FrameTime; } }
-        public static float realtimeSinceStartup { get { return (float)s_Unscaled; } }
+        public static float realtimeSinceStartup { get { return (float)s_Time; } }
         public static int frameCount { get { return s_Frame; } }
         public static float timeScale { get; set; } = 1f;
     }
@@ -163,13 +154,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
     }
 
     // Finds what Host.AddAsset put in the table; a prefab asked for as a component gives that component.
@@ -187,16 +173,6 @@ namespace UnityEngine
             if (go != null && systemTypeInstance == typeof(GameObject)) return go;
             return null;
         }
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { m_Done = true }; }
-    }
-
-    public class AsyncOperation : YieldInstruction
-    {
-        internal bool m_Done;
-        public bool isDone { get { return m_Done; } }
-        public float progress { get { return m_Done ? 1f : 0.9f; } }
-        public bool allowSceneActivation { get; set; } = true;
-        internal override bool keepWaiting { get { return !m_Done; } }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
@@ -211,62 +187,33 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
     public class HeaderAttribute : PropertyAttribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public sealed class RangeAttribute : PropertyAttribute
     {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-    public class TooltipAttribute : PropertyAttribute
-    {
-        public readonly string tooltip;
-        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
-    public class SpaceAttribute : PropertyAttribute
-    {
-        public readonly float height;
-        public SpaceAttribute() { height = 8f; }
-        public SpaceAttribute(float height) { this.height = height; }
+        public RangeAttribute(float min, float max) { }
     }
 
     // AddComponent adds the required components first.
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        internal Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
     }
 
     [AttributeUsage(AttributeTargets.Class, Inherited = false, AllowMultiple = false)]
     public sealed class DisallowMultipleComponent : Attribute { }
 
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class AddComponentMenu : Attribute
-    {
-        public AddComponentMenu(string menuName) { }
-    }
-
     // Off-device the game never reaches the Java side: every call gives the default.
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public void Call(string methodName, params object[] args) { }
-        public ReturnType Call<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
         public void CallStatic(string methodName, params object[] args) { }
-        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
-        public FieldType Get<FieldType>(string fieldName) { return default(FieldType); }
         public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
-        public void Dispose() { }
     }
 
     public class AndroidJavaClass : AndroidJavaObject

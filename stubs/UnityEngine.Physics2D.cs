@@ -7,11 +7,8 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         [SerializeField] Vector2 m_Offset;
-        [SerializeField] bool m_IsTrigger;
 
         public Vector2 offset { get { return m_Offset; } set { m_Offset = value; } }
-        public bool isTrigger { get { return m_IsTrigger; } set { m_IsTrigger = value; } }
-        public virtual Bounds bounds { get { return new Bounds(transform.TransformPoint(m_Offset), Vector3.zero); } }
 
         public bool OverlapPoint(Vector2 point)
         {
@@ -28,14 +25,6 @@ namespace UnityEngine
 
         public Vector2 size { get { return m_Size; } set { m_Size = value; } }
         internal override bool Contains(Vector2 p) { return System.Math.Abs(p.x) <= m_Size.x / 2f && System.Math.Abs(p.y) <= m_Size.y / 2f; }
-        public override Bounds bounds
-        {
-            get
-            {
-                Vector3 s = Vector3.Scale(m_Size, transform.lossyScale);
-                return new Bounds(transform.TransformPoint(offset), new Vector3(System.Math.Abs(s.x), System.Math.Abs(s.y), 0));
-            }
-        }
     }
 
     public static class Physics2D

@@ -1,4 +1,4 @@
-// Plain stand-in for part of the Unity engine: the UI components (Canvas, Graphic, Image, RawImage, Text,
+// Plain stand-in for part of the Unity engine: the UI components (Canvas, Graphic, Image, RawImage,
 // Selectable, Button, Toggle). Nothing is drawn; colours, sprites, sizes and states are real, and a
 // click (OnPointerClick) raises the events as in Unity.
 using System;
@@ -8,11 +8,7 @@ using UnityEngine.EventSystems;
 namespace UnityEngine
 {
     [RequireComponent(typeof(RectTransform))]
-    public sealed class Canvas : Behaviour
-    {
-        [SerializeField] int m_SortingOrder;
-        public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
-    }
+    public sealed class Canvas : Behaviour { }
 }
 
 namespace UnityEngine.UI
@@ -33,37 +29,20 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-
         [SerializeField] Sprite m_Sprite;
-        [SerializeField] Type m_Type;
         [SerializeField] float m_FillAmount = 1f;
-        [SerializeField] bool m_PreserveAspect;
 
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-        public Type type { get { return m_Type; } set { m_Type = value; } }
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-        public bool preserveAspect { get { return m_PreserveAspect; } set { m_PreserveAspect = value; } }
         public override void SetNativeSize() { if (m_Sprite) rectTransform.sizeDelta = m_Sprite.rect.size; }
     }
 
     public class RawImage : MaskableGraphic
     {
         [SerializeField] Texture m_Texture;
-        [SerializeField] Rect m_UVRect = new Rect(0f, 0f, 1f, 1f);
 
         public Texture texture { get { return m_Texture; } set { m_Texture = value; } }
-        public Rect uvRect { get { return m_UVRect; } set { m_UVRect = value; } }
-        public override void SetNativeSize()
-        {
-            if (m_Texture) rectTransform.sizeDelta = new Vector2(m_Texture.width * m_UVRect.width, m_Texture.height * m_UVRect.height);
-        }
-    }
-
-    public class Text : MaskableGraphic
-    {
-        [SerializeField] string m_Text = "";
-        public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
+        public override void SetNativeSize() { if (m_Texture) rectTransform.sizeDelta = new Vector2(m_Texture.width, m_Texture.height); }
     }
 
     public class Selectable : UIBehaviour

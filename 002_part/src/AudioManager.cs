@@ -26,9 +26,6 @@ public class AudioManager : MonoBehaviour
 
     public float bgMusicVolume = 1f;
 
-    // The last sound effect asked for, played or not.
-    public string lastSoundEffect;
-
     Dictionary<string, AudioSource> m_musics = new Dictionary<string, AudioSource>();
 
     public string PlayMusic(string path, float volume, bool loop)
@@ -60,7 +57,6 @@ public class AudioManager : MonoBehaviour
 
     public void PlaySoundEffect(string path, float volume = 1f, float delay = 0f)
     {
-        lastSoundEffect = path;
         AudioClip clip = Resources.Load<AudioClip>(path);
         if (clip == null)
         {

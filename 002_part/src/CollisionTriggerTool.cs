@@ -25,7 +25,7 @@ public class CollisionTriggerTool : MonoBehaviour
     public ToolEvent onHoverEvent = new ToolEvent();
     public ToolEvent onEndEvent = new ToolEvent();
 
-    protected void Start()
+    void Start()
     {
         drager.OnBeginDragAction += OnToolBeginDrag;
         drager.OnDragAction += OnToolDrag;

@@ -273,7 +273,7 @@ public class DressupViewController : BaseView {
         // reused.
         GameManager.Instance.savedModel.transform.localPosition = new Vector3(3000, 0, 0);
         DontDestroyOnLoad(GameManager.Instance.savedModel);
-        var comps = GameManager.Instance.savedModel.GetComponentsInChildren<RenderTexturePainter>();
+        var comps = GameManager.Instance.savedModel.GetComponentsInChildren<RenderTexturePainter>(true);
         foreach (var v in comps)
         {
             // Painters on the copy skip auto-init, keeping the painted state that was copied

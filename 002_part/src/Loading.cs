@@ -3,14 +3,19 @@ using UnityEngine.SceneManagement;
 using System.Collections;
 
 /// <summary>
-/// The loading between screens: it covers the screen, loads the scene, waits for the scene's page to
-/// preload and Init (and delay more), then its drop dismisses it and the page hears OnLoadingRemoved.
+/// The loading between screens: its drop covers the screen, then it loads the scene, waits for the
+/// scene's page to preload and Init (and delay more), then the drop's dismissal removes it and the
+/// page hears OnLoadingRemoved.
 /// </summary>
 public class Loading : MonoBehaviour
 {
     // The loading up now, null when none.
     public static Loading current;
 
+    // The drop falls in over this time; the scene below changes once it covers the screen.
+    const float DROP_IN_TIME = 1f;
+
+    // The launch loading is up from the game's first frame: there is no screen to cover.
     public bool isLaunchLoading;
     // Seconds the loading stays up once the page is ready.
     public float delay;
@@ -50,6 +55,11 @@ public class Loading : MonoBehaviour
 
     IEnumerator Start()
     {
+        // isLaunchLoading and delay may be set after CreateStudio returns: read only from here on.
+        if (!isLaunchLoading)
+        {
+            yield return new WaitForSeconds(DROP_IN_TIME);
+        }
         SceneManager.LoadScene(m_scene);
         // The scene's objects start in the next frame.
         yield return null;
@@ -59,7 +69,6 @@ public class Loading : MonoBehaviour
         {
             yield return null;
         }
-        // The launch loading's delay is set after it is made, so it is read only now.
         if (delay > 0)
         {
             yield return new WaitForSeconds(delay);

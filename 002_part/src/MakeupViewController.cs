@@ -332,7 +332,7 @@ public class MakeupViewController : BaseView
         // scene loads.
         DontDestroyOnLoad(GameManager.Instance.savedModel);
 
-        RenderTexturePainter[] painters = GameManager.Instance.savedModel.GetComponentsInChildren<RenderTexturePainter>();
+        RenderTexturePainter[] painters = GameManager.Instance.savedModel.GetComponentsInChildren<RenderTexturePainter>(true);
         for (int i = 0; i < painters.Length; i++)
         {
             RenderTexturePainter p = painters[i];

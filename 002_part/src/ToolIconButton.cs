@@ -16,9 +16,10 @@ public class ToolIconButton : MonoBehaviour, IPointerClickHandler
 
     void Start()
     {
-        if (m_lock)
+        // Contents bought before this screen opened stay unlocked.
+        if (isLocked && UnlockManager.instance.IsPurchased(IapPopup.IapShopType.Full_Decora))
         {
-            m_lock.gameObject.SetActive(isLocked);
+            Unlock(false);
         }
     }
 

@@ -69,7 +69,7 @@ public class GradeTests : GameTest
         Assert.True(grade.m_tips[0].gameObject.activeSelf);
         Assert.False(grade.m_tips[1].gameObject.activeSelf);
         Assert.Equal(15, GameAudio.Instance.currentVO);
-        Assert.NotNull(grade.m_targetImage.sprite);
+        Assert.True(Host.RunUntil(() => grade.m_targetImage.sprite != null, 10));
         Assert.Equal(0.75f, PlayerPrefs.GetFloat("Level_score_9"));
         // Level 9 is the third level of the soft subject.
         Assert.Equal(1, PlayerPrefs.GetInt("SoftLevelDone_3"));

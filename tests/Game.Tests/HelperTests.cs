@@ -76,7 +76,7 @@ public class HelperTests : GameTest
         Assert.True(Host.RunUntil(() => !closed(), 30));
         Assert.True(blink.m_eyelash.gameObject.activeSelf);
 
-        Host.RunSeconds(8f);   // the next blink, caught half way
+        Host.RunSeconds(7.8f);   // the next blink, caught half way
         Assert.True(closed());
         Messenger.Broadcast("event_capture_start");
         Assert.False(closed());
