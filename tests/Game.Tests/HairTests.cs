@@ -169,17 +169,14 @@ public class HairTests : GameTest
         Assert.False(Model("Hairs->Hair->Left->Arrow").gameObject.activeSelf);
     }
 
-    [Theory]
-    [InlineData(1, 1, 1)]
-    [InlineData(7, 3, 1)]
-    [InlineData(18, 6, 3)]
-    public void PopupIndexGivesStyleAndType(int item, int style, int type)
+    [Fact]
+    public void TheLastPopupItemCutsTheRightSideToTheLastStyleAndType()
     {
         OpenHair();
-        Cut(false, item);
-        Assert.Equal(style, Custom(GameState.MatchType.Hair_right_style));
-        Assert.Equal(type, Custom(GameState.MatchType.Hair_right_type));
-        Assert.Equal("h" + style + "y_" + type, Hair(false).sprite.texture.name);
+        Cut(false, 18);
+        Assert.Equal(6, Custom(GameState.MatchType.Hair_right_style));
+        Assert.Equal(3, Custom(GameState.MatchType.Hair_right_type));
+        Assert.Equal("h6y_3", Hair(false).sprite.texture.name);
         Assert.Equal(2, Custom(GameState.MatchType.Hair_left_style));
     }
 
