@@ -1,5 +1,5 @@
 // Stands in for UGUIDrag, the outside drag toolkit's component: a working replacement.
-// The drag target follows the pointer, and BackPosition tweens it home.
+// The drag target follows the pointer; on release, or when BackPosition is called, it tweens home.
 using System;
 using DG.Tweening;
 using UnityEngine;
@@ -67,6 +67,8 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         {
             OnEndDragAction(this, eventData);
         }
+        // Let go, the target goes home.
+        BackPosition();
     }
 
     // Tweens the target back to where the drag began, then tells OnTweenOverAction.

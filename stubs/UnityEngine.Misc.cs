@@ -13,7 +13,8 @@ namespace UnityEngine
 
     public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
 
-    // OpenURL and Quit only record what was asked, in Host.openedURL and Host.quitRequested.
+    // OpenURL and Quit record what was asked, in Host.openedURL and Host.quitRequested; Quit saves
+    // PlayerPrefs first, as Unity does.
     public static class Application
     {
         internal static string s_PersistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity-standin");
@@ -24,7 +25,7 @@ namespace UnityEngine
         public static string persistentDataPath { get { return s_PersistentDataPath; } }
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static void OpenURL(string url) { Host.openedURL = url; }
-        public static void Quit() { Host.quitRequested = true; }
+        public static void Quit() { PlayerPrefs.Save(); Host.quitRequested = true; }
     }
 
     // Values in memory; Save writes them to PlayerPrefs.txt under persistentDataPath, read back at the

@@ -7,7 +7,7 @@ using DG.Tweening;
 
 /// <summary>
 /// A popup made from a Resources prefab under the canvas: preloads its images, then OnStart and
-/// OnShow; Close raises onCloseEvent and removes it. No member here may be named Init.
+/// OnShow; Close raises onCloseEvent and removes it.
 /// </summary>
 public class BasePopUp : BasePageManager
 {
@@ -48,6 +48,9 @@ public class BasePopUp : BasePageManager
     {
         yield return StartCoroutine(PreloadImages());
         OnStart();
+        // What was bought before the popup opened holds here too.
+        if (UnlockManager.instance.IsPurchased(IapPopup.IapShopType.Full_Decora))
+            OnUnlockContents();
         OnShow();
     }
 

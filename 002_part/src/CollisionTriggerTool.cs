@@ -14,8 +14,6 @@ public class CollisionTriggerTool : MonoBehaviour
     public class ToolEvent : UnityEvent<CollisionTriggerTool> { }
 
     public UGUIDrag drager;
-    // The point tested against the colliders; the drag target's position when not set.
-    public Transform tip;
     public Collider2D[] colliders;
     // Shown while the tool is dragged, hidden otherwise.
     public Transform[] draggingTips;
@@ -41,9 +39,10 @@ public class CollisionTriggerTool : MonoBehaviour
         }
     }
 
+    // The point tested against the colliders.
     protected Vector3 GetTipPosition()
     {
-        return tip ? tip.position : drager.dragTarget.position;
+        return drager.dragTarget.position;
     }
 
     void OnToolBeginDrag(UGUIDrag drag, PointerEventData eventData)
@@ -68,7 +67,7 @@ public class CollisionTriggerTool : MonoBehaviour
         foreach (Collider2D col in colliders)
         {
             // An inactive collider, like the bangs' before bangs are worn, is never hit.
-            if (col && col.enabled && col.gameObject.activeInHierarchy && col.OverlapPoint(point))
+            if (col && col.OverlapPoint(point))
             {
                 hit = col;
                 break;

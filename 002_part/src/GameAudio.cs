@@ -26,9 +26,6 @@ public class GameAudio
         }
     }
 
-    // The voice line playing now, or last played (0: none yet).
-    public int currentVO;
-
     string m_voGuid;
     string m_bgMusicGuid;
 
@@ -40,7 +37,6 @@ public class GameAudio
         {
             AudioManager.Instance.StopMusicByGUID(m_voGuid);
         }
-        currentVO = id;
         m_voGuid = AudioManager.Instance.PlayMusic("Sound/VO/vo_" + id, 1f, false);
     }
 

@@ -22,7 +22,15 @@ public class GamePageManager : BasePageManager
     {
         yield return StartCoroutine(PreloadImages());
         Init();
+        // What was bought before the page opened holds here too.
+        if (UnlockManager.instance.IsPurchased(IapPopup.IapShopType.Full_Level))
+            OnUnlockLevels();
+        if (UnlockManager.instance.IsPurchased(IapPopup.IapShopType.Full_Decora))
+            OnUnlockContents();
         isReady = true;
+        // A page opened with no loading over it, like a stand-alone entry page.
+        if (Loading.current == null)
+            OnLoadingRemoved();
     }
 
     protected virtual void Init()

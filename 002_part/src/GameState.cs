@@ -124,7 +124,6 @@ public class GameState
         }
     }
 
-    // Nothing switches the mode: the game plays Free.
     private Mode m_mode = Mode.Free;
     private Subject m_subject = Subject.Hard;
     private Charater m_charater = Charater.Charater1;
@@ -134,6 +133,11 @@ public class GameState
     private int[] m_initIndexs = charaterInitIndexs[0];
     private int[] m_customIndexs = (int[])charaterInitIndexs[0].Clone();
     private int[] m_targetIndexs = levelTargetIndexs[0];
+
+    public void SetMode(Mode mode)
+    {
+        m_mode = mode;
+    }
 
     public Mode GetMode()
     {

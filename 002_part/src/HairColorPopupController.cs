@@ -57,6 +57,12 @@ public class HairColorPopupController : BasePopUp {
 
     public void OnItemClick(Transform tf)
     {
+        // A locked colour opens its shop or video popup instead.
+        MapTouchLock locker = tf.GetComponent<MapTouchLock>();
+        if (locker && !locker.OnClick())
+        {
+            return;
+        }
         GameAudio.Instance.PlayMenuItemButton();
         GameAudio.Instance.PlayRandomSound();
         // The selection is the button's name parsed as a number, read by the caller after Close.

@@ -99,6 +99,11 @@ public class HairStylePopupController : BasePopUp {
 
     public void OnItemClick(int index) 
     {
+        // A locked style opens its shop or video popup instead.
+        if (!m_images[index - 1].transform.parent.GetComponent<MapTouchLock>().OnClick())
+        {
+            return;
+        }
         GameAudio.Instance.PlayMenuItemButton();
         GameAudio.Instance.PlayRandomSound();
         // The pick is only stored here; whoever opens the popup reads m_selectIndex after it

@@ -286,6 +286,14 @@ public class HomeUIController : BaseView
     public void OnClickShop ()
     {
         GameAudio.Instance.PlayCommonButton();
-        BasePopUp.ShowGameCanvas<IapPopup>("IapPopup", btn_shop);
+        // As the menu's shop: once the full version is bought, the shop button and the ads go.
+        BasePopUp.ShowGameCanvas<IapPopup>("IapPopup", btn_shop).onCloseEvent.AddListener(() =>
+        {
+            if (UnlockManager.instance.GetUnlockFullVersion())
+            {
+                PluginManager.Instance.RemoveAllAds();
+                ShowBottomBtn();
+            }
+        });
     }
 }

@@ -7,7 +7,8 @@ using System;
 /// </summary>
 public class PluginManager : MonoBehaviour
 {
-    // Ad types of this build's SDK.
+    // Ad types: the banner's is the SDK's own (AdsManagerScript); the rewarded video's, 2721, is
+    // not in the files and was made for this build.
     const int AD_BANNER = 2720;
     const int AD_REWARDED_VIDEO = 2721;
 

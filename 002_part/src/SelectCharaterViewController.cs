@@ -9,6 +9,13 @@ public class SelectCharaterUIController : BaseView
 
     public void OnClickItem(int index)
     {
+        // A locked character opens her shop or video popup instead.
+        Transform item = TransformKit.findChild(transform, "Charaters->" + index);
+        MapTouchLock locker = item ? item.GetComponent<MapTouchLock>() : null;
+        if (locker && !locker.OnClick())
+        {
+            return;
+        }
         GameAudio.Instance.PlayCommonButton();
 
         // Indexes outside 1 to 4 keep the previous character but still go to the map.

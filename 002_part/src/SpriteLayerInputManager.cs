@@ -23,7 +23,8 @@ public class SpriteLayerInputManager : MonoBehaviour
 
     void Update()
     {
-        if (!Input.GetMouseButtonDown(0) || OnTouchDown == null)
+        // A block layer over the screen stops the taps.
+        if (!Input.GetMouseButtonDown(0) || OnTouchDown == null || FindObjectOfType<BlockLayer>())
         {
             return;
         }

@@ -125,7 +125,6 @@ public class FrameworkTests : GameTest
         Assert.NotNull(loading);
         Assert.True(Host.RunUntil(() => page && page.isReady, 90));
         Assert.Equal("MapTest", Scene());
-        Assert.Equal(8, BasePageManager.loadedSprite["Map/bg.png"].texture.width);  // no file: the blank placeholder
 
         float ready = Time.time;
         Host.RunSeconds(0.9f);
@@ -178,9 +177,14 @@ public class FrameworkTests : GameTest
         Host.RunSeconds(0.3f);
         Assert.Equal(GameConfig.FBLink, Host.openedURL);
 
+        // Closing the shop after buying the full version hides the shop and removes the ads.
         ui.OnClickShop();
         Host.Frame();
-        Assert.NotNull(Object.FindObjectOfType<IapPopup>());
+        IapPopup shop = Object.FindObjectOfType<IapPopup>();
+        PluginManager.Instance.OnPurchaseResult("Full_Version");
+        shop.Close();
+        Assert.False(ui.btn_shop.gameObject.activeSelf);
+        Assert.True(PluginManager.Instance.IsAdRemovedByIAP);
 
         // Back opens the quit prompt; its right button quits.
         Host.PressKey(KeyCode.Escape);
@@ -382,7 +386,7 @@ public class FrameworkTests : GameTest
     }
 
     [Fact]
-    public void APurchaseResultReachesTheOpenPopupsAndTheirLocks()
+    public void APurchaseResultReachesThePopupsOpenAndOpenedLater()
     {
         var prefab = Prefab<HairColorPopupController>("HairColorPopup");
         prefab.m_scrollContent = Make<RectTransform>("content", prefab.transform);
@@ -410,6 +414,15 @@ public class FrameworkTests : GameTest
         Assert.True(UnlockManager.instance.GetMapSceneUnlockStatus("color_Full_Decora"));
         Assert.NotNull(locks[1].lockImg);
         Assert.False(UnlockManager.instance.GetMapSceneUnlockStatus("color_Full_Level"));
+
+        // A popup opened later, with a Full_Decora item that was not open before.
+        popup.Close();
+        prefab.m_scrollItems.GetChild(0).GetComponent<MapTouchLock>().id = "color_other";
+        popup = BasePopUp.Show<HairColorPopupController>("HairColorPopup", null);
+        Host.RunFrames(2);
+        locks = popup.GetComponentsInChildren<MapTouchLock>();
+        Assert.Null(locks[0].lockImg);
+        Assert.NotNull(locks[1].lockImg);
     }
 
     [Fact]

@@ -68,7 +68,7 @@ public class GradeTests : GameTest
         Assert.Equal(2, Stars(grade));
         Assert.True(grade.m_tips[0].gameObject.activeSelf);
         Assert.False(grade.m_tips[1].gameObject.activeSelf);
-        Assert.Equal(15, GameAudio.Instance.currentVO);
+        Assert.Equal(15, Voice());
         Assert.True(Host.RunUntil(() => grade.m_targetImage.sprite != null, 10));
         Assert.Equal(0.75f, PlayerPrefs.GetFloat("Level_score_9"));
         // Level 9 is the third level of the soft subject.
@@ -98,7 +98,7 @@ public class GradeTests : GameTest
         GradePopupController grade = OpenGrade();
         Assert.Equal(stars, Stars(grade));
         Assert.Equal(stars == 0, grade.m_tips[1].gameObject.activeSelf);
-        Assert.Equal(voice, GameAudio.Instance.currentVO);
+        Assert.Equal(voice, Voice());
         Assert.Equal(matching / 8f, PlayerPrefs.GetFloat("Level_score_14"));
     }
 }

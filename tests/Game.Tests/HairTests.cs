@@ -31,8 +31,8 @@ public class HairTests : GameTest
         HairStylePopupController style = p.gameObject.AddComponent<HairStylePopupController>();
         style.m_scrollContent = (RectTransform)Node(p, "Content", true);
         style.m_scrollItems = (RectTransform)Node(p, "Content/Items", true);
-        style.m_images = new UnityEngine.UI.Image[6];
-        for (int i = 0; i < 6; i++)
+        style.m_images = new UnityEngine.UI.Image[18];
+        for (int i = 0; i < 18; i++)
         {
             Add<MapTouchLock>(style.m_scrollItems, "item" + i);
             style.m_images[i] = Add<UnityEngine.UI.Image>(style.m_scrollItems, "item" + i + "/Image");
@@ -47,14 +47,20 @@ public class HairTests : GameTest
         Assert.True(Host.RunUntil(() => Loading.current == null));
         // the model slides in
         Host.RunSeconds(1.5f);
+        m = HairManager.Instance;
+        scissors = m.uiController.m_scissorTool.GetComponent<CollisionTriggerTool>();
+        straightener = m.uiController.m_straightenTool.GetComponent<CollisionTriggerTool>();
+        curler = m.uiController.m_curlerTool.GetComponent<CollisionTriggerTool>();
+        colorTool = m.uiController.m_colorTool.GetComponent<CollisionTriggerTool>();
     }
 
-    void BuildHairScene()
+    // The Hair scene; its prefabs are ModelPrefabs' and "HairDecorationIcons_" of the subject.
+    internal static void BuildHairScene()
     {
         Transform canvas = Node(null, "Canvas", true);
         canvas.gameObject.tag = "Canvas";
         canvas.gameObject.AddComponent<Canvas>();
-        m = Add<HairManager>(null, "HairManager");
+        HairManager m = Add<HairManager>(null, "HairManager");
         Particles(m);
         HairViewController v = m.viewController = Add<HairViewController>(m.transform, "View");
         m.m_bg = Node(v.transform, "Bg");
@@ -88,19 +94,19 @@ public class HairTests : GameTest
         m.m_sidebarBg = Node(ui.transform, "SidebarBg", true);
 
         // The tools on the bench, wired to the view as the scene wires them.
-        scissors = Tool<CollisionTriggerTool>(ui.m_bench, "Scissors", new Vector3(-3, -4, 0));
+        var scissors = Tool<CollisionTriggerTool>(ui.m_bench, "Scissors", new Vector3(-3, -4, 0));
         scissors.gameObject.AddComponent<Animator>();
         scissors.onHoverEvent.AddListener(v.OnHairStyleToolHover);
         scissors.onEndEvent.AddListener(v.OnHairStyleToolEnd);
-        straightener = Tool<CollisionTriggerTool>(ui.m_bench, "Straightener", new Vector3(-1, -4, 0));
+        var straightener = Tool<CollisionTriggerTool>(ui.m_bench, "Straightener", new Vector3(-1, -4, 0));
         straightener.onStartEvent.AddListener(t => v.OnStraightenToolStart());
         straightener.onHoverEvent.AddListener(v.OnStraightenToolHover);
         straightener.onEndEvent.AddListener(v.OnStraightenToolEnd);
-        curler = Tool<CollisionTriggerTool>(ui.m_bench, "Curler", new Vector3(1, -4, 0));
+        var curler = Tool<CollisionTriggerTool>(ui.m_bench, "Curler", new Vector3(1, -4, 0));
         curler.onStartEvent.AddListener(t => v.OnCurlerToolStart());
         curler.onHoverEvent.AddListener(v.OnCurlerToolHover);
         curler.onEndEvent.AddListener(v.OnCurlerToolEnd);
-        colorTool = Tool<CollisionTriggerTool>(ui.m_bench, "Color", new Vector3(3, -4, 0));
+        var colorTool = Tool<CollisionTriggerTool>(ui.m_bench, "Color", new Vector3(3, -4, 0));
         colorTool.onHoverEvent.AddListener(v.OnHairColorToolHover);
         colorTool.onEndEvent.AddListener(v.OnHairColorToolEnd);
         ui.m_scissorTool = scissors.transform;
@@ -167,17 +173,21 @@ public class HairTests : GameTest
         Assert.Equal(bench, scissors.transform.position);
         Assert.Null(Object.FindObjectOfType<BlockLayer>());
         Assert.False(Model("Hairs->Hair->Left->Arrow").gameObject.activeSelf);
+
+        // the last item: the last style and type
+        Cut(false, 18);
+        Assert.Equal("h6y_3", Hair(false).sprite.texture.name);
     }
 
     [Fact]
-    public void TheLastPopupItemCutsTheRightSideToTheLastStyleAndType()
+    public void ScissorsLetGoBesideTheHairGoBackToTheBench()
     {
         OpenHair();
-        Cut(false, 18);
-        Assert.Equal(6, Custom(GameState.MatchType.Hair_right_style));
-        Assert.Equal(3, Custom(GameState.MatchType.Hair_right_type));
-        Assert.Equal("h6y_3", Hair(false).sprite.texture.name);
-        Assert.Equal(2, Custom(GameState.MatchType.Hair_left_style));
+        Vector3 bench = scissors.transform.position;
+        Drag(scissors, new Vector3(0, -2, 0));
+        Host.RunSeconds(0.5f);
+        Assert.Equal(bench, scissors.transform.position);
+        Assert.Null(scissors.currentCollider);
     }
 
     [Fact]

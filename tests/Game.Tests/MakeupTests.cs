@@ -154,7 +154,10 @@ public class MakeupTests : GameTest
 /// </summary>
 static class ScreenKit
 {
-    // A one-colour image under StreamingAssets, where the game's images are read from.
+    static readonly List<string> s_images = new List<string>();
+
+    // A one-colour image under StreamingAssets, where the game's images are read from; it goes when
+    // the test ends.
     public static Color32 Image(string path, byte red)
     {
         var color = new Color32(red, 80, 160, 255);
@@ -163,7 +166,14 @@ static class ScreenKit
         string file = Path.Combine(Application.streamingAssetsPath, path);
         Directory.CreateDirectory(Path.GetDirectoryName(file));
         File.WriteAllBytes(file, tex.EncodeToPNG());
+        s_images.Add(file);
         return color;
+    }
+
+    public static void DeleteImages()
+    {
+        s_images.ForEach(File.Delete);
+        s_images.Clear();
     }
 
     // The scene in its test step: the manager sets the play (character 4, first hard level) and
@@ -182,6 +192,16 @@ static class ScreenKit
 
     static void Enter(string scene, Action build)
     {
+        Prefabs();
+        Host.RegisterScene(scene, build);
+        Loading.Create(scene);
+        Assert.True(Host.RunUntil(() => Loading.current == null));
+        Host.RunSeconds(1.5f);
+    }
+
+    // What the hard subject's screens load from Resources, the photo and the grade among them.
+    public static void Prefabs()
+    {
         ScreenScene.ModelPrefabs("h");
         foreach (string bar in new[] { "BrowIcons_h", "EyelashIcons_h", "EyeshadowIcons_h", "FacepaintIcons_h" })
             Icons(ScreenScene.Prefab(bar, true), null);
@@ -194,11 +214,6 @@ static class ScreenKit
         grade.m_customImage = ScreenScene.Add<RawImage>(grade.transform, "Custom");
         grade.m_stars = new[] { Off(grade, "Star1"), Off(grade, "Star2"), Off(grade, "Star3") };
         grade.m_tips = new[] { Off(grade, "Good"), Off(grade, "TryAgain") };
-
-        Host.RegisterScene(scene, build);
-        Loading.Create(scene);
-        Assert.True(Host.RunUntil(() => Loading.current == null));
-        Host.RunSeconds(1.5f);
     }
 
     static Transform Off(Component parent, string name)

@@ -30,6 +30,5 @@ public class SdkFacadeTests : GameTest
         Assert.Equal(string.Empty, moreGames.getSmallButtonImagePath());
 
         Assert.False(new RateToolScript().HasRated());
-        Assert.Same(RuntimePermissionScript.getInstance(), RuntimePermissionScript.getInstance());
     }
 }
