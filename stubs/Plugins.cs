@@ -16,14 +16,11 @@ public class Particle2DSystem : MonoBehaviour
 {
 }
 
-// Stands in for Particle2DUGUI (a UGUI particle plugin): Play starts it; nothing is drawn.
+// Stands in for Particle2DUGUI (a UGUI particle plugin): the game only calls Play; nothing is drawn.
 public class Particle2DUGUI : MonoBehaviour
 {
-    public bool isPlaying { get; private set; }
-
     public void Play()
     {
-        isPlaying = true;
     }
 }
 

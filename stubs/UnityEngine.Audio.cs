@@ -17,14 +17,13 @@ namespace UnityEngine
     {
         [SerializeField] AudioClip m_Clip;
         [SerializeField] float m_Volume = 1f;
-        [SerializeField] bool m_Loop, m_Mute;
+        [SerializeField] bool m_Loop;
         [System.NonSerialized] bool m_Playing, m_Paused;
         [System.NonSerialized] double m_Start;
 
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
         public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-        public bool mute { get { return m_Mute; } set { m_Mute = value; } }
         public bool isPlaying
         {
             get { return m_Playing && !m_Paused && m_Clip != null && (m_Loop || Time.s_Time - m_Start < m_Clip.length); }
@@ -33,7 +32,6 @@ namespace UnityEngine
         public void Play() { m_Playing = true; m_Paused = false; m_Start = Time.s_Time; }
         public void PlayDelayed(float delay) { Play(); m_Start += delay; }
         public void Stop() { m_Playing = false; m_Paused = false; }
-        public void Pause() { m_Paused = m_Playing; }
     }
 
     public static class AudioListener

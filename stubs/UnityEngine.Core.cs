@@ -21,7 +21,6 @@ namespace UnityEngine
             set { if (this is Component c) c.m_GameObject.m_Name = value; else m_Name = value; }
         }
 
-        public int GetInstanceID() { return m_InstanceID; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
         static bool IsNull(Object o) { return (object)o == null || o.m_Destroyed; }
@@ -46,10 +45,7 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, false, null, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Instantiate(original, parent, false, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Instantiate(original, null, true, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
 
         // At the end of the frame (or t seconds later); until then the object still tests non-null.
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -204,33 +200,6 @@ namespace UnityEngine
             foreach (var c in go.m_Components) if (c is T t) l.Add(t);
             foreach (var ch in go.m_Transform.m_Children.ToArray()) Collect(ch.m_GameObject, inactive, l);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = m_Transform; t != null; t = t.m_Parent)
-                if (t.m_GameObject.activeInHierarchy)
-                    foreach (var c in t.m_GameObject.m_Components) if (c is T r) return r;
-            return default(T);
-        }
-
-        public static GameObject Find(string name)
-        {
-            if (name.Contains("/"))
-            {
-                var path = name.TrimStart('/');
-                int i = path.IndexOf('/');
-                foreach (var go in Host.s_Objects.ToArray())
-                {
-                    if (go.m_Transform.m_Parent != null || !go.activeInHierarchy) continue;
-                    if (i < 0) { if (go.m_Name == path) return go; continue; }
-                    if (go.m_Name != path.Substring(0, i)) continue;
-                    var t = go.m_Transform.Find(path.Substring(i + 1));
-                    if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                }
-                return null;
-            }
-            foreach (var go in Host.s_Objects.ToArray()) if (go.m_Name == name && go.activeInHierarchy) return go;
-            return null;
-        }
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (var go in Host.s_Objects.ToArray()) if (go.m_Tag == tag && go.activeInHierarchy) return go;
@@ -247,13 +216,10 @@ namespace UnityEngine
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
 
         // Called when the component's object becomes active in the hierarchy (or it is added to one that is).
         internal virtual void OnBecameActive() { }
@@ -286,11 +252,6 @@ namespace UnityEngine
             get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
             set { localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
         }
-        public Vector3 eulerAngles
-        {
-            get { return m_Parent == null ? m_LocalEuler : rotation.eulerAngles; }
-            set { if (m_Parent == null) localEulerAngles = value; else rotation = Quaternion.Euler(value); }
-        }
         public Vector3 position
         {
             get { return m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); }
@@ -317,7 +278,6 @@ namespace UnityEngine
         }
 
         public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
-        public Transform root { get { var t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
         public int childCount { get { return m_Children.Count; } }
         public Transform GetChild(int index) { return m_Children[index]; }
         public IEnumerator GetEnumerator() { for (int i = 0; i < m_Children.Count; i++) yield return m_Children[i]; }
@@ -359,28 +319,12 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string n) { return Find(n); }
-        List<Transform> Siblings { get { return m_Parent != null ? m_Parent.m_Children : null; } }
-        public int GetSiblingIndex()
-        {
-            if (m_Parent != null) return m_Parent.m_Children.IndexOf(this);
-            return Host.s_Objects.FindAll(g => g.m_Transform.m_Parent == null).IndexOf(m_GameObject);
-        }
-        public void SetSiblingIndex(int index)
-        {
-            var s = Siblings;
-            if (s == null) return;
-            s.Remove(this);
-            s.Insert(Math.Max(0, Math.Min(index, s.Count)), this);
-        }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
     }
 
     // anchoredPosition is the x,y of localPosition; the other rect values are plain.
     public sealed class RectTransform : Transform
     {
         [NonSerialized] internal Vector2 m_SizeDelta = new Vector2(100, 100);
-        [NonSerialized] internal Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
-        [NonSerialized] internal Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
         [NonSerialized] internal Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchoredPosition
@@ -389,10 +333,6 @@ namespace UnityEngine
             set { m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z); }
         }
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
-        public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
-        public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
-        public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
-        public Rect rect { get { return new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y); } }
         public Vector2 offsetMin
         {
             get { return anchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot); }
@@ -432,7 +372,6 @@ namespace UnityEngine
                 if (value) Enable(); else Disable();
             }
         }
-        public bool isActiveAndEnabled { get { return m_Enabled && m_Awoken && m_GameObject.activeInHierarchy; } }
 
         internal override void OnBecameActive()
         {
@@ -493,7 +432,6 @@ namespace UnityEngine
             return c;
         }
         public void StopCoroutine(string methodName) { StopWhere(c => c.m_Name == methodName); }
-        public void StopCoroutine(Coroutine routine) { StopWhere(c => c == routine); }
         public void StopAllCoroutines() { StopWhere(c => true); }
         void StopWhere(Predicate<Coroutine> match)
         {
@@ -506,7 +444,6 @@ namespace UnityEngine
         {
             Host.s_Invokes.Add(new Host.Invocation { owner = this, name = methodName, time = Time.s_Time + time, rate = repeatRate });
         }
-        public void CancelInvoke() { Host.s_Invokes.RemoveAll(i => i.owner == this); }
         public void CancelInvoke(string methodName) { Host.s_Invokes.RemoveAll(i => i.owner == this && i.name == methodName); }
     }
 
@@ -595,8 +532,7 @@ namespace UnityEngine
             d.m_LocalEuler = s.m_LocalEuler; d.m_LocalScale = s.m_LocalScale;
             if (s is RectTransform sr && d is RectTransform dr)
             {
-                dr.m_SizeDelta = sr.m_SizeDelta; dr.m_AnchorMin = sr.m_AnchorMin;
-                dr.m_AnchorMax = sr.m_AnchorMax; dr.m_Pivot = sr.m_Pivot;
+                dr.m_SizeDelta = sr.m_SizeDelta; dr.m_Pivot = sr.m_Pivot;
             }
             foreach (var c in src.m_Components)
             {

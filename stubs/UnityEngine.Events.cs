@@ -14,9 +14,7 @@ namespace UnityEngine.Events
     {
         [NonSerialized] internal List<Delegate> m_Calls = new List<Delegate>();
 
-        public void RemoveAllListeners() { m_Calls.Clear(); }
         protected void Add(Delegate d) { m_Calls.Add(d); }
-        protected void Remove(Delegate d) { m_Calls.RemoveAll(c => c.Equals(d)); }
         protected Delegate[] Calls() { return m_Calls.ToArray(); }
 
         // A copied object keeps its wiring: listeners on objects inside the copy point at their copies.
@@ -37,7 +35,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { Add(call); }
-        public void RemoveListener(UnityAction call) { Remove(call); }
         public void Invoke() { foreach (UnityAction c in Calls()) c(); }
     }
 
@@ -45,7 +42,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { Remove(call); }
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in Calls()) c(arg0); }
     }
 }

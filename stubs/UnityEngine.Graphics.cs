@@ -8,7 +8,7 @@ using System.IO.Compression;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
     public class Texture : Object
     {
@@ -20,14 +20,12 @@ namespace UnityEngine
     public sealed class Texture2D : Texture
     {
         Color[] m_Pixels;
-        public TextureFormat format { get; private set; }
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
             m_Width = width;
             m_Height = height;
-            format = textureFormat;
             m_Pixels = new Color[width * height];
         }
 
@@ -48,20 +46,7 @@ namespace UnityEngine
         {
             if (x >= 0 && y >= 0 && x < m_Width && y < m_Height) m_Pixels[y * m_Width + x] = color;
         }
-        public Color[] GetPixels() { return (Color[])m_Pixels.Clone(); }
-        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-        {
-            var r = new Color[blockWidth * blockHeight];
-            for (int j = 0; j < blockHeight; j++)
-                Array.Copy(m_Pixels, (y + j) * m_Width + x, r, j * blockWidth, blockWidth);
-            return r;
-        }
         public void SetPixels(Color[] colors) { Array.Copy(colors, m_Pixels, m_Pixels.Length); }
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-        {
-            for (int j = 0; j < blockHeight; j++)
-                Array.Copy(colors, j * blockWidth, m_Pixels, (y + j) * m_Width + x, blockWidth);
-        }
         public void Apply() { }
         public void Compress(bool highQuality) { }
         void Resize(int width, int height)
@@ -222,14 +207,10 @@ namespace UnityEngine
     public class Material : Object
     {
         Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
-        public Shader shader { get; set; }
-        public Color color { get; set; } = Color.white;
 
-        public Material(Shader shader) { this.shader = shader; }
+        public Material(Shader shader) { }
         public Material(Material source)
         {
-            shader = source.shader;
-            color = source.color;
             m_Name = source.m_Name;
             m_Textures = new Dictionary<string, Texture>(source.m_Textures);
         }
@@ -244,56 +225,33 @@ namespace UnityEngine
     {
         [SerializeField] bool m_Enabled = true;
         [SerializeField] int m_SortingOrder;
-        [SerializeField] Material m_Material;
-        [NonSerialized] bool m_OwnMaterial;
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
-        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; m_OwnMaterial = false; } }
-        // Like Unity: the first read gives this renderer its own copy.
-        public Material material
-        {
-            get
-            {
-                if (!m_OwnMaterial)
-                {
-                    m_Material = m_Material ? new Material(m_Material) : new Material((Shader)null);
-                    m_OwnMaterial = true;
-                }
-                return m_Material;
-            }
-            set { sharedMaterial = value; }
-        }
     }
-
-    public enum SpriteDrawMode { Simple, Sliced, Tiled }
 
     public sealed class SpriteRenderer : Renderer
     {
         [SerializeField] Sprite m_Sprite;
         [SerializeField] Color m_Color = Color.white;
-        [SerializeField] bool m_FlipX;
         [SerializeField] Vector2 m_Size = Vector2.one;
-        [SerializeField] SpriteDrawMode m_DrawMode;
 
         public Sprite sprite
         {
             get { return m_Sprite; }
-            set { m_Sprite = value; if (value && m_DrawMode == SpriteDrawMode.Simple) m_Size = value.bounds.size; }
+            set { m_Sprite = value; if (value) m_Size = value.bounds.size; }
         }
         public Color color { get { return m_Color; } set { m_Color = value; } }
-        public bool flipX { get { return m_FlipX; } set { m_FlipX = value; } }
-        public SpriteDrawMode drawMode { get { return m_DrawMode; } set { m_DrawMode = value; } }
         public Vector2 size { get { return m_Size; } set { m_Size = value; } }
 
-        // From the sprite (Simple) or size (Sliced/Tiled), at the world position and scale.
+        // From the sprite, at the world position and scale.
         public override Bounds bounds
         {
             get
             {
                 if (!m_Sprite) return base.bounds;
-                Vector2 size = m_DrawMode == SpriteDrawMode.Simple ? (Vector2)m_Sprite.bounds.size : m_Size;
+                Vector2 size = m_Sprite.bounds.size;
                 Vector2 pv = new Vector2(m_Sprite.pivot.x / m_Sprite.rect.width, m_Sprite.pivot.y / m_Sprite.rect.height);
                 Vector3 center = transform.TransformPoint(Vector2.Scale(size, new Vector2(0.5f, 0.5f) - pv));
                 Vector3 s = Vector3.Scale(size, transform.lossyScale);
@@ -320,7 +278,6 @@ namespace UnityEngine
                 return null;
             }
         }
-        public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
 
         float UnitsPerPixel { get { return 2f * m_OrthographicSize / Screen.height; } }
         public Vector3 ScreenToWorldPoint(Vector3 position)
@@ -337,52 +294,28 @@ namespace UnityEngine
         }
     }
 
-    // State only; Play and Stop take the child systems along, as in Unity.
+    // State only; Play takes the child systems along, as in Unity.
     public sealed class ParticleSystem : Component
     {
         [NonSerialized] bool m_Playing;
 
         public bool isPlaying { get { return m_Playing; } }
         public void Play() { foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.m_Playing = true; }
-        public void Stop() { foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) p.m_Playing = false; }
     }
 
-    public struct AnimatorStateInfo
-    {
-        internal string m_Name;
-        internal float m_NormalizedTime;
-        public bool IsName(string name) { return m_Name == name || (m_Name != null && m_Name.EndsWith("." + name)); }
-    }
-
-    // State only: the state last played per layer and the parameters.
+    // Nothing reads the animator's state back, so Play and SetBool keep none.
     public sealed class Animator : Behaviour
     {
-        [NonSerialized] readonly Dictionary<int, AnimatorStateInfo> m_States = new Dictionary<int, AnimatorStateInfo>();
-        [NonSerialized] readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
-
-        public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
-        public void Play(string stateName, int layer, float normalizedTime)
-        {
-            m_States[Math.Max(layer, 0)] = new AnimatorStateInfo { m_Name = stateName, m_NormalizedTime = float.IsInfinity(normalizedTime) ? 0 : normalizedTime };
-        }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            AnimatorStateInfo s;
-            return m_States.TryGetValue(layerIndex, out s) ? s : default(AnimatorStateInfo);
-        }
-        public void SetBool(string name, bool value) { m_Params[name] = value; }
-        public bool GetBool(string name) { object v; return m_Params.TryGetValue(name, out v) && v is bool b && b; }
-        public void SetTrigger(string name) { m_Params[name] = true; }
+        public void Play(string stateName, int layer, float normalizedTime) { }
+        public void SetBool(string name, bool value) { }
     }
 
     // Loads a local file (file:// or a path), done the next frame. Image files that cannot be decoded
-    // give an 8x8 blank placeholder, like Unity's failed load; a missing file sets error.
+    // give an 8x8 blank placeholder, like Unity's failed load; a missing file gives no bytes.
     public sealed class WWW : YieldInstruction
     {
         readonly int m_Frame;
         byte[] m_Bytes;
-        string m_Error;
         bool m_Loaded;
         Texture2D m_Texture;
 
@@ -400,11 +333,8 @@ namespace UnityEngine
             if (m_Loaded) return;
             m_Loaded = true;
             string path = url.StartsWith("file://") ? url.Substring(7) : url;
-            if (url.Contains("://") && !url.StartsWith("file://")) m_Error = "Cannot connect to destination host";
-            else if (!File.Exists(path)) m_Error = "Couldn't open file " + path;
-            else m_Bytes = File.ReadAllBytes(path);
+            if ((!url.Contains("://") || url.StartsWith("file://")) && File.Exists(path)) m_Bytes = File.ReadAllBytes(path);
         }
-        public string error { get { Load(); return m_Error; } }
         public byte[] bytes { get { Load(); return m_Bytes ?? new byte[0]; } }
         public Texture2D texture
         {

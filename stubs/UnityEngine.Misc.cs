@@ -9,9 +9,9 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+    public enum KeyCode { Escape = 27 }
 
     // OpenURL and Quit record what was asked, in Host.openedURL and Host.quitRequested; Quit saves
     // PlayerPrefs first, as Unity does.
@@ -20,7 +20,6 @@ namespace UnityEngine
         internal static string s_PersistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "unity-standin");
 
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isMobilePlatform { get { return false; } }
         public static int targetFrameRate { get; set; } = -1;
         public static string persistentDataPath { get { return s_PersistentDataPath; } }
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
@@ -80,16 +79,11 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Values[key] = value; }
         public static void SetFloat(string key, float value) { Values[key] = value; }
-        public static void SetString(string key, string value) { Values[key] = value; }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int i ? i : defaultValue; }
         public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float f ? f : defaultValue; }
-        public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string s ? s : defaultValue; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
     }
 
     // Fed by Host.PressKey and Host.Tap.
@@ -98,22 +92,18 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> s_PendingKeys = new HashSet<KeyCode>();
         internal static readonly Queue<Vector2> s_Taps = new Queue<Vector2>();
         static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
-        static bool s_MouseDown, s_MouseHeld, s_MouseUp;
+        static bool s_MouseDown, s_MouseHeld;
         static Vector2 s_MousePosition;
 
         public static bool multiTouchEnabled { get; set; } = true;
-        public static int touchCount { get { return 0; } }
         public static Vector3 mousePosition { get { return s_MousePosition; } }
         public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_KeysDown.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && s_MouseDown; }
-        public static bool GetMouseButton(int button) { return button == 0 && s_MouseHeld; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && s_MouseUp; }
 
         internal static void Reset()
         {
             s_PendingKeys.Clear(); s_Taps.Clear(); s_KeysDown.Clear();
-            s_MouseDown = s_MouseHeld = s_MouseUp = false;
+            s_MouseDown = s_MouseHeld = false;
             s_MousePosition = Vector2.zero;
             multiTouchEnabled = true;
         }
@@ -124,8 +114,8 @@ namespace UnityEngine
             s_KeysDown.Clear();
             s_KeysDown.UnionWith(s_PendingKeys);
             s_PendingKeys.Clear();
-            s_MouseDown = s_MouseUp = false;
-            if (s_MouseHeld) { s_MouseHeld = false; s_MouseUp = true; }
+            s_MouseDown = false;
+            if (s_MouseHeld) { s_MouseHeld = false; }
             else if (s_Taps.Count > 0)
             {
                 s_MousePosition = s_Taps.Dequeue();
@@ -141,7 +131,6 @@ namespace UnityEngine
 
         public static float time { get { return (float)s_Time; } }
         public static float deltaTime { get { return Host.FrameTime * timeScale; } }
-        public static float realtimeSinceStartup { get { return (float)s_Time; } }
         public static int frameCount { get { return s_Frame; } }
         public static float timeScale { get; set; } = 1f;
     }
@@ -155,14 +144,12 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
     }
 
     // Finds what Host.AddAsset put in the table; a prefab asked for as a component gives that component.
     public static class Resources
     {
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
         public static Object Load(string path, Type systemTypeInstance)
         {
@@ -212,8 +199,6 @@ namespace UnityEngine
     public class AndroidJavaObject
     {
         public AndroidJavaObject(string className, params object[] args) { }
-        public void Call(string methodName, params object[] args) { }
-        public void CallStatic(string methodName, params object[] args) { }
         public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
     }
 

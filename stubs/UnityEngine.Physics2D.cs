@@ -6,15 +6,11 @@ namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
-        [SerializeField] Vector2 m_Offset;
-
-        public Vector2 offset { get { return m_Offset; } set { m_Offset = value; } }
-
         public bool OverlapPoint(Vector2 point)
         {
             if (!enabled || !gameObject.activeInHierarchy) return false;
             Vector2 local = transform.InverseTransformPoint(new Vector3(point.x, point.y, transform.position.z));
-            return Contains(local - m_Offset);
+            return Contains(local);
         }
         internal virtual bool Contains(Vector2 local) { return false; }
     }
@@ -23,7 +19,6 @@ namespace UnityEngine
     {
         [SerializeField] Vector2 m_Size = Vector2.one;
 
-        public Vector2 size { get { return m_Size; } set { m_Size = value; } }
         internal override bool Contains(Vector2 p) { return System.Math.Abs(p.x) <= m_Size.x / 2f && System.Math.Abs(p.y) <= m_Size.y / 2f; }
     }
 

@@ -1,6 +1,5 @@
 // Plain stand-in for part of the Unity engine: the UI components (Canvas, Graphic, Image, RawImage,
-// Selectable, Button, Toggle). Nothing is drawn; colours, sprites, sizes and states are real, and a
-// click (OnPointerClick) raises the events as in Unity.
+// Selectable, Button, Toggle). Nothing is drawn; colours, sprites, sizes and states are real.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -30,11 +29,8 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         [SerializeField] Sprite m_Sprite;
-        [SerializeField] float m_FillAmount = 1f;
 
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
-        public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-        public override void SetNativeSize() { if (m_Sprite) rectTransform.sizeDelta = m_Sprite.rect.size; }
     }
 
     public class RawImage : MaskableGraphic
@@ -45,27 +41,11 @@ namespace UnityEngine.UI
         public override void SetNativeSize() { if (m_Texture) rectTransform.sizeDelta = new Vector2(m_Texture.width, m_Texture.height); }
     }
 
-    public class Selectable : UIBehaviour
-    {
-        [SerializeField] bool m_Interactable = true;
-        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-        public virtual bool IsInteractable() { return m_Interactable; }
-    }
+    public class Selectable : UIBehaviour { }
 
-    public class Button : Selectable, IPointerClickHandler
-    {
-        [Serializable] public class ButtonClickedEvent : UnityEvent { }
+    public class Button : Selectable { }
 
-        [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable()) m_OnClick.Invoke();
-        }
-    }
-
-    public class Toggle : Selectable, IPointerClickHandler
+    public class Toggle : Selectable
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
 
@@ -82,11 +62,6 @@ namespace UnityEngine.UI
                 m_IsOn = value;
                 onValueChanged.Invoke(value);
             }
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (eventData.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable()) isOn = !isOn;
         }
     }
 }
