@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Character select, map and level select, driven as the scenes would be: the tests build the
-/// objects the scenes hold.
+/// Mode and character select, map and level select, and level play from the mode choice to the
+/// grade, driven as the scenes would be: the tests build the objects the scenes hold.
 /// </summary>
 public class MapTests : GameTest
 {
