@@ -14,7 +14,7 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
     public Action<UGUIDrag, PointerEventData> OnEndDragAction;
     public Action<UGUIDrag> OnTweenOverAction;
 
-    // where the last drag began
+    // home: where the last drag from rest began
     private Vector3 m_beginPosition;
 
     void Awake()
@@ -36,7 +36,11 @@ public class UGUIDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
         {
             return;
         }
-        m_beginPosition = dragTarget.position;
+        // Grabbed on its way home, the return stops and home stays where it was.
+        if (dragTarget.DOKill() == 0)
+        {
+            m_beginPosition = dragTarget.position;
+        }
         if (OnBeginDragAction != null)
         {
             OnBeginDragAction(this, eventData);

@@ -188,6 +188,17 @@ public class HairTests : GameTest
         Host.RunSeconds(0.5f);
         Assert.Equal(bench, scissors.transform.position);
         Assert.Null(scissors.currentCollider);
+
+        // grabbed again on its way home, it follows the pointer, and let go it still ends on the bench
+        Drag(scissors, new Vector3(0, -2, 0));
+        Host.RunSeconds(0.1f);
+        scissors.drager.OnBeginDrag(At(scissors.transform.position));
+        scissors.drager.OnDrag(At(new Vector3(0, -2, 0)));
+        Host.RunSeconds(0.1f);
+        Assert.Equal(new Vector3(0, -2, 0), scissors.transform.position);
+        scissors.drager.OnEndDrag(At(new Vector3(0, -2, 0)));
+        Host.RunSeconds(0.5f);
+        Assert.Equal(bench, scissors.transform.position);
     }
 
     [Fact]
