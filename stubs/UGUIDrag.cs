@@ -1,5 +1,6 @@
 // Stands in for UGUIDrag, the outside drag toolkit's component: a working replacement.
 // The drag target follows the pointer; on release, or when BackPosition is called, it tweens home.
+// A drag begun on the way home stops that return, and home stays where the target last rested.
 using System;
 using DG.Tweening;
 using UnityEngine;
