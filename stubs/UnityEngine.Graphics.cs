@@ -48,7 +48,6 @@ namespace UnityEngine
         }
         public void SetPixels(Color[] colors) { Array.Copy(colors, m_Pixels, m_Pixels.Length); }
         public void Apply() { }
-        public void Compress(bool highQuality) { }
         void Resize(int width, int height)
         {
             m_Width = width; m_Height = height;

@@ -144,9 +144,6 @@ public class TALTANORInternalAdapter {
 		int height = Screen.height;
 		Texture2D texture = new Texture2D(width, height, TextureFormat.RGB24, false);
 		texture.ReadPixels(new Rect(0, 0, width, height), 0, 0, false);
-		// Compressing before Apply uploads the compressed data; the texture is then no longer
-		// suited to per-pixel edits.
-		texture.Compress(false);
 		texture.Apply();
 		return texture;
 	}
