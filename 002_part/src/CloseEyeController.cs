@@ -93,6 +93,8 @@ public class CloseEyeController : MonoBehaviour {
             m_close1.gameObject.SetActive(false);
         if (m_close2)
             m_close2.gameObject.SetActive(false);
+        if (m_eyelash)
+            m_eyelash.gameObject.SetActive(true);
     }
 
     void PauseCloseEyeAnim()

@@ -44,7 +44,7 @@ public class DressupManager : GamePageManager
 
     /// <summary>
     /// Both loads run in Awake, before Init. LoadBgResources always runs; LoadResources only does
-    /// anything in the TestData step.
+    /// anything in the TestData step with scene-step testing on.
     /// </summary>
     void Awake()
     {
@@ -57,8 +57,8 @@ public class DressupManager : GamePageManager
     {
         LoadSceneImages();
 
-        // Outside scene-step testing, the test step is forced to None. Because LoadResources
-        // already ran in Awake, this only affects later checks of m_testStep.
+        // Outside scene-step testing, the test step is forced to None. LoadResources, run in Awake
+        // before this, checks the switch itself.
         if (GameConfig.sceneStepTest == GameConfig.SceneStepTest.NO_TEST)
         {
             m_testStep = TestStep.None;
@@ -126,12 +126,12 @@ public class DressupManager : GamePageManager
     }
 
     /// <summary>
-    /// Only in the TestData step: fills GameState with a fixed character, subject and level, then
+    /// Only in the TestData step with scene-step testing on: fills GameState with a fixed character, subject and level, then
     /// builds the model, skin and subject background from Resources.
     /// </summary>
     private void LoadResources()
     {
-        if (m_testStep == TestStep.TestData)
+        if (m_testStep == TestStep.TestData && GameConfig.sceneStepTest != GameConfig.SceneStepTest.NO_TEST)
         {
             GameState.Instance.SetSubject(GameState.Subject.Hard);
             GameState.Instance.SetCharater(GameState.Charater.Charater4);

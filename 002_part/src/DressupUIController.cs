@@ -290,7 +290,7 @@ public class DressupUIController : BaseView
         m_secondBar.DOKill();
         yield return m_secondBar.GetComponent<RectTransform>().DOAnchorPosX(103, 0.4f).WaitForCompletion();
 
-        m_secondBar.gameObject.SetActive(true);
+        m_secondBar.gameObject.SetActive(false);
     }
 
     bool CheckIfShowRateusAuto()

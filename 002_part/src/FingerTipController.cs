@@ -31,9 +31,11 @@ public class FingerTipController : MonoBehaviour
 		
 	}
 
-	void Destroy()
+	void OnDestroy()
 	{
-		Close ();
+		if (m_fingerTipSeq != null) {
+			m_fingerTipSeq.Kill ();
+		}
 	}
 
 	public void Show(Transform tf1, Transform tf2, int loop = -1)
@@ -44,7 +46,7 @@ public class FingerTipController : MonoBehaviour
 
 		gameObject.SetActive (true);
 		// The sequence is built once; later Show calls replay it with the first positions,
-		// ignoring new tf1 and tf2.
+		// ignoring new tf1 and tf2, until it finishes or is cleared or hidden.
 		if (m_fingerTipSeq == null) {
 
 			m_fingerTipSeq = DOTween.Sequence ();
@@ -63,7 +65,7 @@ public class FingerTipController : MonoBehaviour
 		}
 		// A loop of -1 repeats forever; the sequence must then be stopped by Clear or Hide.
 		m_fingerTipSeq.Play ().SetLoops (loop).OnComplete (delegate {
-
+			m_fingerTipSeq = null;
 		});
 	}
 
@@ -93,8 +95,8 @@ public class FingerTipController : MonoBehaviour
 		yield return new WaitForSeconds(delay);
 		gameObject.SetActive (false);
 		if (m_fingerTipSeq != null) {
-			// The field is not reset here, so a later Show will call Play on a killed sequence.
 			m_fingerTipSeq.Kill ();
+			m_fingerTipSeq = null;
 		}
 		m_fingerTip.DOKill (false);
 		m_fingerTip.gameObject.SetActive (false);

@@ -16,10 +16,12 @@ public class GameConfig
         Dressup
     }
 
-    // Off (NO_TEST) the managers drop the test steps set in the inspector.
+    // Off (NO_TEST) the managers drop the test steps set in the inspector; on, a scene's test data
+    // lets it run alone.
     public enum SceneStepTest
     {
-        NO_TEST = 0
+        NO_TEST = 0,
+        STEP_TEST = 1
     }
 
     public static SceneStepTest sceneStepTest = SceneStepTest.NO_TEST;

@@ -86,8 +86,7 @@ public class GradePopupController : BasePopUp
             total++;
         }
 
-        // The denominator is four less than the counted types, so score can exceed it and the
-        // ratio can go above 1.
+        // The denominator is four less than the counted types: four misses still score full.
         m_totalScore = total-4;
         return score;
 
@@ -96,8 +95,8 @@ public class GradePopupController : BasePopUp
     void ShowScore()
     {
         int score = GetScore();
-        // If exactly four types count, this divides by zero and gives infinity or NaN.
-        float scorePsercent = (float)score/(float)m_totalScore;
+        // Capped at 1; with four or fewer counted types every design scores full.
+        float scorePsercent = m_totalScore > 0 ? Mathf.Clamp01((float)score/(float)m_totalScore) : 1f;
 
         // Stars add up: 0.5 gives one, 0.75 two, 0.8 three; for example 6 of 8 is 0.75, two stars.
         if (scorePsercent >= 0.5f) {
@@ -119,8 +118,6 @@ public class GradePopupController : BasePopUp
             m_tips [1].gameObject.SetActive (true);
         }
 
-        // A ratio above 1 or NaN fails every range and plays the lowest voice line, 17, even with
-        // full stars.
         if(scorePsercent >= 0.5f && scorePsercent <0.75f)            
         {
             GameAudio.Instance.PlayVO(14);

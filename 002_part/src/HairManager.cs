@@ -122,7 +122,7 @@ public class HairManager : GamePageManager {
     {
         // Test data fills game state with a fixed subject, character and level so the scene can
         // run without the earlier scenes.
-        if (m_testStep == TestStep.TestData)
+        if (m_testStep == TestStep.TestData && GameConfig.sceneStepTest != 0)
         {
             GameState.Instance.SetSubject(GameState.Subject.Hard);
             GameState.Instance.SetCharater(GameState.Charater.Charater1);

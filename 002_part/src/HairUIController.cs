@@ -316,7 +316,7 @@ public class HairUIController : BaseView
 		m_secondBar.DOKill();
 
 		yield return m_secondBar.GetComponent<RectTransform>().DOAnchorPosX(100 + 3, 0.4f).WaitForCompletion();
-		m_secondBar.gameObject.SetActive(true);
+		m_secondBar.gameObject.SetActive(false);
 	}
 
 	/*

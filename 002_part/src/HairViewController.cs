@@ -620,6 +620,8 @@ public class HairViewController : BaseView
 
     IEnumerator OnCurlerToolAnim(CollisionTriggerTool tool, bool left, int oldType)
     {
+        // Input is blocked here and released in OnCurlerToolAnimFinishDo.
+        BlockLayer.Show("BlockLayer2");
         yield return new WaitForSeconds(0);
         string soundId = AudioManager.Instance.PlayMusic("Sound/curl", 1, true);
         Transform pos = null;

@@ -27,8 +27,8 @@ public class MakeupManager : GamePageManager {
     public Transform m_sidebarBg;            //底部栏
     
     /// <summary>
-    /// Awake runs before Init, so LoadResources checks m_testStep as set in the inspector, before
-    /// Init can reset it.
+    /// Awake runs before Init, so LoadResources checks the scene-step test switch itself as well
+    /// as m_testStep.
     /// </summary>
     void Awake () {
 		Instance = this;
@@ -95,7 +95,7 @@ public class MakeupManager : GamePageManager {
     //加载测试“额外”资源
     private void LoadResources()  {
         //TEST：测试数据
-        if (m_testStep == TestStep.TestData) {
+        if (m_testStep == TestStep.TestData && GameConfig.sceneStepTest != GameConfig.SceneStepTest.NO_TEST) {
             // Fixed test state: Hard subject, Charater4 and Level1, with the custom indexes
             // matching the initial ones.
             GameState.Instance.SetSubject(GameState.Subject.Hard);

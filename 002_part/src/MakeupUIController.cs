@@ -389,7 +389,7 @@ public class MakeupUIController : BaseView {
 		m_secondBar.DOKill() ;
 		// Slides the panel out to x 103. ShowSecondBarAnim slides it in to -100.
 		yield return  m_secondBar.GetComponent<RectTransform>().DOAnchorPosX( 103 , 0.4f , false).WaitForCompletion();
-		m_secondBar.gameObject.SetActive(true) ;
+		m_secondBar.gameObject.SetActive(false) ;
 	}
 	
 	void JumpTool( Transform toolTF ){

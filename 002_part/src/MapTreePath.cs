@@ -39,9 +39,11 @@ public class MapTreePath : MonoBehaviour {
         if (!m_running) return;
 
         // The animation stops on elapsed time, not on reaching the end height, so the end callback
-        // fires even if frames stall.
+        // fires even if frames stall; the cover is set to its end height first.
         if (Time.time - m_begin_time > m_animTime)
         {
+            m_size.y = m_isGo ? m_allHeight : 0;
+            UpdateHeight();
             StopAnim();
             return;
         }

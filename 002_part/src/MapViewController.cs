@@ -127,6 +127,10 @@ public class MapViewController : BaseView {
     {
         // Tappable objects are expected to have a 6-character prefix followed by the level number;
         // other names are ignored.
+        if (evt.pointerOnObject.name.Length < 6)
+        {
+            return;
+        }
         string touchStr = evt.pointerOnObject.name.Substring(6);
         int touchIndex = -1;
 

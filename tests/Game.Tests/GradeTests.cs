@@ -90,6 +90,7 @@ public class GradeTests : GameTest
     [InlineData(3, 0, 17)]   // 0.375: no star, the try-again tip
     [InlineData(4, 1, 14)]   // 0.5
     [InlineData(7, 3, 16)]   // 0.875
+    [InlineData(12, 3, 16)]  // 1.5, counted as 1
     public void StarsAndVoiceFollowTheShareOfTheTargetMatched(int matching, int stars, int voice)
     {
         GameState.Instance.SetSubject(GameState.Subject.Cotton);
@@ -99,6 +100,6 @@ public class GradeTests : GameTest
         Assert.Equal(stars, Stars(grade));
         Assert.Equal(stars == 0, grade.m_tips[1].gameObject.activeSelf);
         Assert.Equal(voice, Voice());
-        Assert.Equal(matching / 8f, PlayerPrefs.GetFloat("Level_score_14"));
+        Assert.Equal(Math.Min(matching / 8f, 1f), PlayerPrefs.GetFloat("Level_score_14"));
     }
 }

@@ -209,7 +209,10 @@ public class HairTests : GameTest
         var steps = new[] { (straightener, 1), (straightener, 1), (curler, 2), (curler, 3), (curler, 3), (straightener, 2) };
         foreach (var (tool, type) in steps)
         {
-            UseOn(tool, "leftCollider");
+            Drag(tool, Model("Hairs->leftCollider").position);
+            Host.RunSeconds(1);
+            Assert.True(Object.FindObjectOfType<BlockLayer>());   // no input while it works
+            Host.RunSeconds(5);
             Assert.Equal(type, Custom(GameState.MatchType.Hair_left_type));
             Assert.Equal("h2x_" + type, Hair(true).sprite.texture.name);
             Assert.True(tool.gameObject.activeSelf && tool.drager.enabled);

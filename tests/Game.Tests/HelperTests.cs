@@ -52,6 +52,12 @@ public class HelperTests : GameTest
         Assert.InRange(tip.m_fingerTip.position.x, 90f, 100f);
         Host.RunSeconds(0.1f);   // hidden at the end, then shown at the start again
         Assert.True(tip.m_fingerTip.position.x < 10f);
+        tip.Hide();
+        Host.RunSeconds(0.1f);
+        Assert.False(tipGo.activeSelf);
+        tip.Show(from, to);   // shown again after a hide
+        Host.Frame();
+        Assert.True(tip.m_fingerTip.gameObject.activeSelf);
         tip.Clear();
         Host.RunSeconds(1f);
         Assert.False(tipGo.activeSelf);

@@ -194,8 +194,10 @@ static class ScreenKit
     {
         Prefabs();
         Host.RegisterScene(scene, build);
+        GameConfig.sceneStepTest = GameConfig.SceneStepTest.STEP_TEST;
         Loading.Create(scene);
         Assert.True(Host.RunUntil(() => Loading.current == null));
+        GameConfig.sceneStepTest = GameConfig.SceneStepTest.NO_TEST;
         Host.RunSeconds(1.5f);
     }
 
