@@ -5,7 +5,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Job 9: the dress-up items go on and off, all five categories mark the level, Next and Finish mark
+/// The dress-up items go on and off, all five categories mark the level, Next and Finish mark
 /// the map and open the photo, Back saves the model and loads Makeup.
 /// </summary>
 public class DressupTests : GameTest

@@ -6,9 +6,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1, 2, 3, 11 and 12 through the game's own classes, and the rules they rest on: progress and
-/// purchases kept in PlayerPrefs, the Loading's order and delay, purchases reaching open popups, ads
-/// removal through PluginManager.
+/// The launch, the Loading, Home, the in-game menu and the popups through the game's own classes, and
+/// the rules they rest on: progress and purchases kept in PlayerPrefs, the Loading's order and delay,
+/// purchases reaching open popups, ads removal through PluginManager.
 /// </summary>
 public class FrameworkTests : GameTest
 {
@@ -83,7 +83,7 @@ public class FrameworkTests : GameTest
     }
 
     [Fact]
-    public void Job1_LaunchInitsTheGameAndItsLoadingBringsUpHome()
+    public void LaunchInitsTheGameAndItsLoadingBringsUpHome()
     {
         PlayerPrefs.SetInt("audio", 0);
         PlayerPrefs.SetInt("MapDone", 1);
@@ -110,7 +110,7 @@ public class FrameworkTests : GameTest
     }
 
     [Fact]
-    public void Job2_LoadingWaitsForThePagePreloadAndInitThenItsDelay()
+    public void LoadingWaitsForThePagePreloadAndInitThenItsDelay()
     {
         MapTestManager page = null;
         Host.RegisterScene("MapTest", () =>
@@ -148,7 +148,7 @@ public class FrameworkTests : GameTest
     }
 
     [Fact]
-    public void Job3_HomeShowsItsImagesAndAnswersItsButtons()
+    public void HomeShowsItsImagesAndAnswersItsButtons()
     {
         ConfirmPrefab();
         Prefab<IapPopup>("IapPopup");
@@ -231,7 +231,7 @@ public class FrameworkTests : GameTest
     }
 
     [Fact]
-    public void Job11_InGameMenu()
+    public void InGameMenuOpensAndAnswersItsButtons()
     {
         var photoPrefab = Prefab<PhotoPopUp>("PhotoPopUp");
         photoPrefab.m_photo = Make<RawImage>("photo", photoPrefab.transform);
@@ -298,7 +298,7 @@ public class FrameworkTests : GameTest
     }
 
     [Fact]
-    public void Job12_PopupsCallTheirCallbacksAndClose()
+    public void PopupsCallTheirCallbacksAndClose()
     {
         var canvas = Make<Canvas>("Canvas");
         ConfirmPrefab();

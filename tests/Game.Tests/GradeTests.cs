@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 10: the grade popup scores the design against the level's target, saves the level's score
+/// The grade popup scores the design against the level's target, saves the level's score
 /// and done mark, and leads to Hair (replay) or Map (exit).
 /// </summary>
 public class GradeTests : GameTest

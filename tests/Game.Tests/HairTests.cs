@@ -5,7 +5,7 @@ using Xunit;
 using static ScreenScene;
 
 /// <summary>
-/// Job 7, the hair screen: the scene is built as the Hair scene holds it, its tools wired as the
+/// The hair screen: the scene is built as the Hair scene holds it, its tools wired as the
 /// scene wires them, and the tools dragged as a player drags them.
 /// </summary>
 public class HairTests : GameTest

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
-/// Job 13: the little helpers - finger hints, the eye blink, the scissor artwork and the map path
+/// The little helpers - finger hints, the eye blink, the scissor artwork and the map path
 /// cover.
 /// </summary>
 public class HelperTests : GameTest

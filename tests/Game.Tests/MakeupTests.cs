@@ -10,7 +10,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// Job 8: the makeup tools paint the picked styles on their canvases, the zones play their strokes,
+/// The makeup tools paint the picked styles on their canvases, the zones play their strokes,
 /// Next and Back save the model and leave, Finish captures and grades.
 /// </summary>
 public class MakeupTests : GameTest

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 14: off-device (a Linux player here) every SDK facade returns its own default.
+/// Off-device (a Linux player here) every SDK facade returns its own default.
 /// </summary>
 public class SdkFacadeTests : GameTest
 {
