@@ -67,21 +67,16 @@ public class HairStylePopupController : BasePopUp {
         string themeChar = GameState.Instance.GetSubjectChar();
         // The side letter in the file name is "x" for the left popup and "y" for the right,
         // matching the white preview paths the manager builds.
-        string isLeftStr = m_left ? "x" : "y";
-
-        GameState.MatchType type = m_left ? GameState.MatchType.Hair_left_type : GameState.MatchType.Hair_right_type;
-        string typeStr;
-        int typeNum = GameState.Instance.GetMatchCustomIndex(type);
-        typeStr = typeNum.ToString();
+        string sideLetter = m_left ? "x" : "y";
 
         string preLoadStr = "Hair/" + "Hair/";
         for (int i = 0; i < m_images.Length; i++)
         {
-            // Slots map row-major onto a three-column grid: index 4 gives x = 2, y = 2, so the
+            // Slots map row-major onto a three-column grid: index 4 gives style 2, type 2, so the
             // file name ends in "2", side letter, "_2".
-            int x = (i / 3) + 1;
-            int y = (i % 3) + 1;
-            string pathStr = StringKit.CombineString(new string[] { preLoadStr, theme, "/ui/", themeChar, x.ToString(), isLeftStr, "_", y.ToString(), ".png" });
+            int style = (i / 3) + 1;
+            int type = (i % 3) + 1;
+            string pathStr = StringKit.CombineString(new string[] { preLoadStr, theme, "/ui/", themeChar, style.ToString(), sideLetter, "_", type.ToString(), ".png" });
             StartCoroutine(LoadSpriteAndReplace(pathStr, m_images[i], null));
         }
     }

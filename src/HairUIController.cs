@@ -56,16 +56,16 @@ public class HairUIController : BaseView
 		// The decoration bar is loaded per subject character, for example "HairDecorationIcons_"
 		// plus that character's value.
 		string prefabName = "HairDecorationIcons_" + GameState.Instance.GetSubjectChar();
-		RectTransform prefab = Instantiate(Resources.Load<RectTransform>(prefabName));
-		if (prefab)
+		RectTransform decorationIcons = Instantiate(Resources.Load<RectTransform>(prefabName));
+		if (decorationIcons)
 		{
-			prefab.SetParent(transform);
+			decorationIcons.SetParent(transform);
 			// Placed at x = 1270, away from the shown area, until ShowSecondBar moves it into
 			// secondContent.
-			prefab.localPosition = new Vector3(1270, 0, 0);
-			prefab.localScale = Vector3.one;
-			prefab.name = "FacepaintIcons";
-			m_hairDecorationIcons = prefab;
+			decorationIcons.localPosition = new Vector3(1270, 0, 0);
+			decorationIcons.localScale = Vector3.one;
+			decorationIcons.name = "FacepaintIcons";
+			m_hairDecorationIcons = decorationIcons;
 
 			ToolIconButton[] iconBtns = m_hairDecorationIcons.GetComponentsInChildren<ToolIconButton>();
 			for (int n = 0; n < iconBtns.Length; n++)
@@ -137,42 +137,42 @@ public class HairUIController : BaseView
 
 	public void ShowBenchToolAndHideOther(string showToolName, string hideToolName)
 	{
-		Transform t1 = TransformKit.findChild(m_bench, showToolName);
-		Transform t2 = TransformKit.findChild(m_bench, hideToolName);
-		if( t2 )
-			t2.gameObject.SetActive(false);
-		if (t1)
+		Transform showTool = TransformKit.findChild(m_bench, showToolName);
+		Transform hideTool = TransformKit.findChild(m_bench, hideToolName);
+		if( hideTool )
+			hideTool.gameObject.SetActive(false);
+		if (showTool)
 		{
-			t1.gameObject.SetActive(true);
+			showTool.gameObject.SetActive(true);
 
-			float localPosY = t1.localPosition.y;
+			float localPosY = showTool.localPosition.y;
 			// The tool starts 220 below its rest y and rises back over 0.4 s; a tool resting at 50
 			// starts at -170.
-			TransformKit.SetLocalPosY(t1, localPosY - 220);
-			t1.DOLocalMoveY(localPosY, 0.4f);
+			TransformKit.SetLocalPosY(showTool, localPosY - 220);
+			showTool.DOLocalMoveY(localPosY, 0.4f);
 		}
 	}
 	public void HideBenchTool(string hideToolName)
 	{
-		Transform t2 = TransformKit.findChild(m_bench, hideToolName);
-		if( t2 )
+		Transform hideTool = TransformKit.findChild(m_bench, hideToolName);
+		if( hideTool )
 		{
-			t2.gameObject.SetActive(true);
+			hideTool.gameObject.SetActive(true);
 
-			float localPosX = t2.localPosition.x;
-			t2.DOLocalMoveX(localPosX+500, 1);
+			float localPosX = hideTool.localPosition.x;
+			hideTool.DOLocalMoveX(localPosX+500, 1);
 		}
 	}
 
 	public void ShowSpaBenchRightTool(string showToolName, bool isShow)
 	{
-		Transform t0 = TransformKit.findChild(m_bench, showToolName);
+		Transform showTool = TransformKit.findChild(m_bench, showToolName);
 
 		// Earlier tweens are killed so quick toggles do not fight; x 220 is shown, x 1000 is off
 		// to the side.
-		t0.DOKill();
+		showTool.DOKill();
 		float targetX = (!isShow) ? 1000 : 220;
-		t0.DOLocalMoveX(targetX, 0.6f).SetEase(Ease.InBack);
+		showTool.DOLocalMoveX(targetX, 0.6f).SetEase(Ease.InBack);
 	}
 
 	//// tool finish show tick
@@ -189,15 +189,15 @@ public class HairUIController : BaseView
 
 	public void ShowSpaBenchTool(string showToolName, string hideToolName)
 	{
-		Transform t0 = TransformKit.findChild(m_bench, showToolName);
-		Transform t2 = TransformKit.findChild(m_bench, hideToolName);
-		if( t2 )
-			t2.gameObject.SetActive(false);
+		Transform showTool = TransformKit.findChild(m_bench, showToolName);
+		Transform hideTool = TransformKit.findChild(m_bench, hideToolName);
+		if( hideTool )
+			hideTool.gameObject.SetActive(false);
 		
-		t0.gameObject.SetActive(true);
-		float localPosY = t0.localPosition.y;
-		TransformKit.SetLocalPosY(t0, localPosY - 220);
-		t0.DOLocalMoveY(localPosY, 0.4f);	
+		showTool.gameObject.SetActive(true);
+		float localPosY = showTool.localPosition.y;
+		TransformKit.SetLocalPosY(showTool, localPosY - 220);
+		showTool.DOLocalMoveY(localPosY, 0.4f);	
 	}
 
 	public IEnumerator SwitchMakeup()

@@ -166,7 +166,6 @@ public class HairViewController : BaseView
         m_decoration_left_mat.SetTexture("_MaskTex", m_leftHairSR.sprite.texture);
         m_decoration_right_mat.SetTexture("_MaskTex", m_rightHairSR.sprite.texture);
         m_topSR.sprite = BasePageManager.loadedSprite[HairManager.Instance.m_preloadPath_top];
-        m_topSR.sprite = BasePageManager.loadedSprite[HairManager.Instance.m_preloadPath_top];
         m_subjectBg.GetComponent<SpriteRenderer>().sprite = BasePageManager.loadedSprite[HairManager.Instance.m_preloadPath_subjectBg];
 
         m_body.GetComponent<SpriteRenderer>().sprite = BasePageManager.loadedSprite[HairManager.Instance.m_preloadPath_model];
@@ -202,7 +201,6 @@ public class HairViewController : BaseView
     }
     void SetActiveTool(Transform tf, bool active = true, bool animate = false)
     {
-        CollisionTriggerTool tool = tf.GetComponent<CollisionTriggerTool>();
         tf.GetComponent<Image>().raycastTarget = active;
     }
 
@@ -243,7 +241,6 @@ public class HairViewController : BaseView
     void OnHairStyleToolPopup(bool left, CollisionTriggerTool tool, Transform colliderTF)
     {
         {
-            int oldStateStyle = 1;
             //打开发型选择弹窗
             HairStylePopupController popCtrl = BasePopUp.Show<HairStylePopupController>("HairStylePopup", colliderTF);
             popCtrl.m_left = left;
@@ -287,13 +284,13 @@ public class HairViewController : BaseView
         {
             GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Hair_left_style, style);
             GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Hair_left_type, type);
-            GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Hair_left_subject, GameState.Instance.GetSubjectIndex());
+            GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Hair_left_subject, subjectIndex);
         }
         else
         {
             GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Hair_right_style, style);
             GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Hair_right_type, type);
-            GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Hair_right_subject, GameState.Instance.GetSubjectIndex());
+            GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Hair_right_subject, subjectIndex);
         }
 
         Transform toolTF = tool.drager.dragTarget.transform;
@@ -327,12 +324,11 @@ public class HairViewController : BaseView
         }
 
         //修剪耳前发
-        Transform tool2 = tool.GetComponent<Transform>();
         SpriteRenderer hairSR = left ? m_leftHairSR : m_rightHairSR;
         string folder = left ? "left" : "right";
         string suffixVertical = left ? "x" : "y";
         string filePath = null;
-        String lPrefixStr = type.ToString();
+        String typeStr = type.ToString();
         Material decorationMaskMat = left ? m_decoration_left_mat : m_decoration_right_mat;
 
         //发侧的左右限制
@@ -356,12 +352,12 @@ public class HairViewController : BaseView
         // any other color loads the white sprite and tints it with the configured hair color.
         if (GameState.colorfulIndex == existColor)
         {
-            filePath = StringKit.CombineString("Hair/Hair/", subjectName, "/color/", folder, "/", subjectChar, style.ToString(), suffixVertical, "_", lPrefixStr, ".png");
+            filePath = StringKit.CombineString("Hair/Hair/", subjectName, "/color/", folder, "/", subjectChar, style.ToString(), suffixVertical, "_", typeStr, ".png");
             renderColor = Color.white;
         }
         else
         {
-            filePath = StringKit.CombineString("Hair/Hair/", subjectName, "/white/", folder, "/", subjectChar, style.ToString(), suffixVertical, "_", lPrefixStr, ".png");
+            filePath = StringKit.CombineString("Hair/Hair/", subjectName, "/white/", folder, "/", subjectChar, style.ToString(), suffixVertical, "_", typeStr, ".png");
             renderColor = ConfigGameColor.Instance.GetHairColor(existColor);
         }
 
@@ -758,9 +754,9 @@ public class HairViewController : BaseView
     {
         // The icon's object name must be an integer; 0 removes the bangs and any other value is
         // the bangs sprite number.
-        int idx = int.Parse(tf.name);
+        int spriteIndex = int.Parse(tf.name);
 
-        if (idx == 0)
+        if (spriteIndex == 0)
         {
             m_frontHairSR.enabled = false;
             m_frontCollider.gameObject.SetActive(false);
@@ -775,7 +771,6 @@ public class HairViewController : BaseView
         // it stays off until bangs are chosen.
         m_frontCollider.gameObject.SetActive(true);
         m_frontDecoration.gameObject.SetActive(true);
-        int spriteIndex = idx;
 
         GameState.Instance.SetMatchCustomIndex(GameState.MatchType.Hair_front_style, spriteIndex);
 
@@ -783,19 +778,19 @@ public class HairViewController : BaseView
         #region 刘海颜色判断
         string filePath = null;
         // 刘海色的选择
-        Color renderColor2 = m_defaultHairColor;
+        Color renderColor = m_defaultHairColor;
         int existColor = GameState.Instance.GetMatchCustomIndex(GameState.MatchType.Hair_front_color);
         // 刘海的渲染
         if (GameState.colorfulIndex == existColor)
         {
             filePath = StringKit.CombineString("Hair/HairFront/color/", spriteIndex.ToString(), ".png");
-            renderColor2 = Color.white;
+            renderColor = Color.white;
         }
         else
         {
             filePath = StringKit.CombineString("Hair/HairFront/white/", spriteIndex.ToString(), ".png");
 
-            renderColor2 = ConfigGameColor.Instance.GetHairColor(existColor);
+            renderColor = ConfigGameColor.Instance.GetHairColor(existColor);
         }
         #endregion
 
@@ -805,7 +800,7 @@ public class HairViewController : BaseView
         {
             m_frontHairSR.enabled = true;
             m_front_decoration_right_mat.SetTexture("_MaskTex", obj);
-            m_frontHairSR.GetComponent<SpriteRenderer>().color = renderColor2;
+            m_frontHairSR.GetComponent<SpriteRenderer>().color = renderColor;
             ShowHairFinishParticle(m_frontHairSR.transform.position);
         }));
     }
@@ -835,7 +830,7 @@ public class HairViewController : BaseView
 
     void OnHairColorToolPopup(int index, CollisionTriggerTool tool, Transform colliderTF)
     {
-        //打开发型选择弹窗
+        //打开发色选择弹窗
         HairColorPopupController popCtrl = BasePopUp.Show<HairColorPopupController>("HairColorPopup", colliderTF);
         popCtrl.m_popIndex = index;
         popCtrl.onCloseEvent.AddListener
@@ -849,7 +844,7 @@ public class HairViewController : BaseView
                     tool.drager.BackPosition();
                     return;
                 }
-                StartCoroutine(OnHairColorToolCutAnim(tool, popCtrl.m_popIndex, popCtrl.m_selectIndex));
+                StartCoroutine(OnHairColorToolAnim(tool, popCtrl.m_popIndex, popCtrl.m_selectIndex));
             }
         );
     }
@@ -858,7 +853,7 @@ public class HairViewController : BaseView
     /// This shared flow colors the left side (1), right side (2) or bangs (3): it sweeps the tool,
     /// stores the color, swaps the sprite folder if needed, tints, then sweeps again.
     /// </summary>
-    IEnumerator OnHairColorToolCutAnim(CollisionTriggerTool tool, int popIndex, int colorIndex)
+    IEnumerator OnHairColorToolAnim(CollisionTriggerTool tool, int popIndex, int colorIndex)
     {
         yield return new WaitForSeconds(0);
         BlockLayer.Show("BlockLayer2");
@@ -949,20 +944,20 @@ public class HairViewController : BaseView
                         int style = GameState.Instance.GetMatchCustomIndex(GameState.MatchType.Hair_left_style);
                         renderStyle = style.ToString();
                     }
-                    string lPrefixStr;
+                    string typeStr;
                     {
                         int type = GameState.Instance.GetMatchCustomIndex(GameState.MatchType.Hair_left_type);
-                        lPrefixStr = type.ToString();
+                        typeStr = type.ToString();
                     }
                     string subjectName = subjectFile_left;
                     string subjectChar = subjectChar_left;
                     if (GameState.colorfulIndex == colorIndex)
                     {
-                        filePath = StringKit.CombineString("Hair/Hair/", subjectName, "/color/", folder, "/", subjectChar, renderStyle, suffixVertical, "_", lPrefixStr, ".png");
+                        filePath = StringKit.CombineString("Hair/Hair/", subjectName, "/color/", folder, "/", subjectChar, renderStyle, suffixVertical, "_", typeStr, ".png");
                     }
                     else
                     {
-                        filePath = StringKit.CombineString("Hair/Hair/", subjectName, "/white/", folder, "/", subjectChar, renderStyle, suffixVertical, "_", lPrefixStr, ".png");
+                        filePath = StringKit.CombineString("Hair/Hair/", subjectName, "/white/", folder, "/", subjectChar, renderStyle, suffixVertical, "_", typeStr, ".png");
                     }
                     StartCoroutine(LoadSpriteAndReplaceFadeIn(filePath, m_leftHairSR, (obj) =>
                     {
@@ -983,20 +978,20 @@ public class HairViewController : BaseView
                         int style = GameState.Instance.GetMatchCustomIndex(GameState.MatchType.Hair_right_style);
                         renderStyle = style.ToString();
                     }
-                    string lPrefixStr;
+                    string typeStr;
                     {
                         int type = GameState.Instance.GetMatchCustomIndex(GameState.MatchType.Hair_right_type);
-                        lPrefixStr = type.ToString();
+                        typeStr = type.ToString();
                     }
                     string subjectName = subjectFile_right;
                     string subjectChar = subjectChar_right;
                     if (GameState.colorfulIndex == colorIndex)
                     {
-                        filePath = StringKit.CombineString("Hair/Hair/", subjectName, "/color/", folder, "/", subjectChar, renderStyle, suffixVertical, "_", lPrefixStr, ".png");
+                        filePath = StringKit.CombineString("Hair/Hair/", subjectName, "/color/", folder, "/", subjectChar, renderStyle, suffixVertical, "_", typeStr, ".png");
                     }
                     else
                     {
-                        filePath = StringKit.CombineString("Hair/Hair/", subjectName, "/white/", folder, "/", subjectChar, renderStyle, suffixVertical, "_", lPrefixStr, ".png");
+                        filePath = StringKit.CombineString("Hair/Hair/", subjectName, "/white/", folder, "/", subjectChar, renderStyle, suffixVertical, "_", typeStr, ".png");
                     }
 
                     StartCoroutine(LoadSpriteAndReplaceFadeIn(filePath, m_rightHairSR, (obj) =>
@@ -1035,8 +1030,7 @@ public class HairViewController : BaseView
             }
             else
             {
-                Color color = ConfigGameColor.Instance.GetHairColor(colorIndex);
-                hairSR.color = color;
+                hairSR.color = ConfigGameColor.Instance.GetHairColor(colorIndex);
             }
 
             // 特殊判断刘海的状态记录
@@ -1104,8 +1098,8 @@ public class HairViewController : BaseView
             ShowHairFinishParticle(m_model.position);
         }));
 
-        string filePath2 = StringKit.CombineString("Hair/BangDecoration/", GameState.Instance.GetSubjectStr(), "/", index.ToString(), ".png");
-        StartCoroutine(LoadSpriteAndReplace(filePath2, m_decoration_front, (obj) =>
+        string frontFilePath = StringKit.CombineString("Hair/BangDecoration/", GameState.Instance.GetSubjectStr(), "/", index.ToString(), ".png");
+        StartCoroutine(LoadSpriteAndReplace(frontFilePath, m_decoration_front, (obj) =>
         {
         }));
     }
