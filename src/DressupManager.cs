@@ -192,16 +192,16 @@ public class DressupManager : GamePageManager
             subjectPageBenchBgResTF.name = "SubjectPageBenchBg";
         }
 
-        string resSubjectSideBgPath =
+        string resSubjectSidebarBgPath =
             StringKit.CombineString("SubjectSidebarBg_", GameState.Instance.GetSubjectChar());
-        Transform subjectSideBenchBgResTF = Instantiate(Resources.Load<Transform>(resSubjectSideBgPath));
-        if (subjectSideBenchBgResTF && m_sidebarBg)
+        Transform subjectSidebarBgResTF = Instantiate(Resources.Load<Transform>(resSubjectSidebarBgPath));
+        if (subjectSidebarBgResTF && m_sidebarBg)
         {
-            subjectSideBenchBgResTF.SetParent(m_sidebarBg);
-            subjectSideBenchBgResTF.localScale = Vector3.one;
-            subjectSideBenchBgResTF.name = "SubjectSidebarBg";
+            subjectSidebarBgResTF.SetParent(m_sidebarBg);
+            subjectSidebarBgResTF.localScale = Vector3.one;
+            subjectSidebarBgResTF.name = "SubjectSidebarBg";
 
-            RectTransform rt = subjectSideBenchBgResTF.GetComponent<RectTransform>();
+            RectTransform rt = subjectSidebarBgResTF.GetComponent<RectTransform>();
             // Offsets of 32 on every side make the sidebar background overhang its parent by 32
             // units per edge, 64 wider and 64 taller in total.
             rt.offsetMin = new Vector2(-32, -32);

@@ -96,7 +96,7 @@ public class GradePopupController : BasePopUp
     {
         int score = GetScore();
         // Capped at 1; with four or fewer counted types every design scores full.
-        float scorePsercent = m_totalScore > 0 ? Mathf.Clamp01((float)score/(float)m_totalScore) : 1f;
+        float scorePsercent = m_totalScore > 0 ? Mathf.Clamp01((float)score/m_totalScore) : 1f;
 
         // Stars add up: 0.5 gives one, 0.75 two, 0.8 three; for example 6 of 8 is 0.75, two stars.
         if (scorePsercent >= 0.5f) {

@@ -224,13 +224,13 @@ public class HomeUIController : BaseView
         GameAudio.Instance.PlayCommonButton();
     }
 
-    void OnAudioChange(bool flag)
+    void OnAudioChange(bool isOn)
     {
         // OnAudioChange saves 0 when the toggle is on (muted) and 1 when it is off, and it sets
         // the listener volume to match.
-        btnAudio.GetComponent<Toggle>().isOn = flag;
-        PlayerPrefs.SetInt("audio", flag == true ? 0 : 1);
-        AudioListener.volume = flag == true ? 0 : 1;
+        btnAudio.GetComponent<Toggle>().isOn = isOn;
+        PlayerPrefs.SetInt("audio", isOn == true ? 0 : 1);
+        AudioListener.volume = isOn == true ? 0 : 1;
         PlayerPrefs.Save();
     }
 

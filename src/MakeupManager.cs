@@ -106,7 +106,7 @@ public class MakeupManager : GamePageManager {
             GameState.Instance.SetTargetIndexs(GameState.Instance.GetLevel());
         
             //添加“Dressup”Prefab资源
-            Transform dressupResourceTF = GameObject.Instantiate(Resources.Load<Transform>("Dressup")) as Transform;
+            Transform dressupResourceTF = GameObject.Instantiate(Resources.Load<Transform>("Dressup"));
             // Each loaded prefab is placed only when it and its parent exist, so a missing
             // resource is skipped.
             if (dressupResourceTF) {
@@ -121,7 +121,7 @@ public class MakeupManager : GamePageManager {
             // Resource name is the prefix plus the character index, for example index 4 gives
             // "ModelSkin_4".
             string modelSkinGameObjectName = StringKit.CombineString("ModelSkin_", GameState.Instance.GetCharaterIndex().ToString());
-            Transform modelSkinTF = GameObject.Instantiate(Resources.Load<Transform>(modelSkinGameObjectName)) as Transform;
+            Transform modelSkinTF = GameObject.Instantiate(Resources.Load<Transform>(modelSkinGameObjectName));
             if (modelSkinTF && modelSkinParentTF) {
                 modelSkinTF.SetParent(modelSkinParentTF);
                 modelSkinTF.localPosition = Vector3.zero;
@@ -131,7 +131,7 @@ public class MakeupManager : GamePageManager {
         
             //TEST：加载背景
             string bgName = StringKit.CombineString("Subject_bg_", GameState.Instance.GetSubjectChar());
-            Transform bgTF = GameObject.Instantiate(Resources.Load<Transform>(bgName)) as Transform;
+            Transform bgTF = GameObject.Instantiate(Resources.Load<Transform>(bgName));
             if (bgTF && m_bg) {
                 bgTF.SetParent(m_bg);
                 bgTF.localPosition = Vector3.zero;
@@ -147,7 +147,7 @@ public class MakeupManager : GamePageManager {
     /// </summary>
     private void LoadBgResources() {
         string pageBenchBgName = StringKit.CombineString("SubjectPageBenchBg_", GameState.Instance.GetSubjectChar());
-        Transform pageBenchBgTF = GameObject.Instantiate(Resources.Load<Transform>(pageBenchBgName)) as Transform;
+        Transform pageBenchBgTF = GameObject.Instantiate(Resources.Load<Transform>(pageBenchBgName));
         if (pageBenchBgTF && m_pageBenchBg) {
             pageBenchBgTF.SetParent(this.m_pageBenchBg);
             pageBenchBgTF.localPosition = Vector3.zero;
@@ -156,7 +156,7 @@ public class MakeupManager : GamePageManager {
         }
         
         string sidebarBgName = StringKit.CombineString("SubjectSidebarBg_", GameState.Instance.GetSubjectChar());
-        Transform sidebarBgTF = GameObject.Instantiate(Resources.Load<Transform>(sidebarBgName)) as Transform;
+        Transform sidebarBgTF = GameObject.Instantiate(Resources.Load<Transform>(sidebarBgName));
         if (sidebarBgTF && this.m_sidebarBg) {
             sidebarBgTF.SetParent(this.m_sidebarBg);
             sidebarBgTF.localScale = Vector3.one;

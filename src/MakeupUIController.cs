@@ -90,15 +90,15 @@ public class MakeupUIController : BaseView {
 		prefabName = "BrowIcons_" + GameState.Instance.GetSubjectChar() ;
 		// The prefab is chosen by the subject character, so each subject has its own icon set. The
 		// if below skips wiring when nothing is produced.
-		RectTransform bcs = GameObject.Instantiate( Resources.Load<RectTransform>( prefabName ) ) ;
-		if( bcs ){
-			bcs.SetParent( this.transform ) ;
+		RectTransform browIcons = GameObject.Instantiate( Resources.Load<RectTransform>( prefabName ) ) ;
+		if( browIcons ){
+			browIcons.SetParent( this.transform ) ;
 			// Icon bars wait off screen at x 1270 until ShowSecondBarAnim moves them into the
 			// second bar.
-			bcs.localPosition = new Vector3( 1270 , 0 , 0 ) ;
-			bcs.localScale = Vector3.one ;
-			bcs.name = "BrowIcons" ;
-			m_browIcons = bcs ;
+			browIcons.localPosition = new Vector3( 1270 , 0 , 0 ) ;
+			browIcons.localScale = Vector3.one ;
+			browIcons.name = "BrowIcons" ;
+			m_browIcons = browIcons ;
 			ToolIconButton[] tibs = m_browIcons.GetComponentsInChildren<ToolIconButton>() ;
 			for( int i = 0 ; i < tibs.Length ; i ++ ){
 				ToolIconButton iBtn = tibs[i] ;
@@ -109,13 +109,13 @@ public class MakeupUIController : BaseView {
 		}
 		
 		prefabName = "EyelashIcons_" + GameState.Instance.GetSubjectChar();
-		RectTransform ics = GameObject.Instantiate( Resources.Load<RectTransform>( prefabName ) ) ;
-		if( ics ){
-			ics.SetParent( this.transform ) ;
-			ics.localPosition = new Vector3( 1270 , 0 , 0 ) ;
-			ics.localScale = Vector3.one ;
-			ics.name = "EyelashIcons" ;
-			m_eyelashIcons= ics ;
+		RectTransform eyelashIcons = GameObject.Instantiate( Resources.Load<RectTransform>( prefabName ) ) ;
+		if( eyelashIcons ){
+			eyelashIcons.SetParent( this.transform ) ;
+			eyelashIcons.localPosition = new Vector3( 1270 , 0 , 0 ) ;
+			eyelashIcons.localScale = Vector3.one ;
+			eyelashIcons.name = "EyelashIcons" ;
+			m_eyelashIcons= eyelashIcons ;
 			ToolIconButton[] tibs = m_eyelashIcons.GetComponentsInChildren<ToolIconButton>() ;
 			for( int i = 0 ; i < tibs.Length ; i ++ ){
 				ToolIconButton iBtn = tibs[i] ;
@@ -124,13 +124,13 @@ public class MakeupUIController : BaseView {
 		}
 		
 		prefabName = "EyeshadowIcons_" + GameState.Instance.GetSubjectChar() ;
-		RectTransform cs = GameObject.Instantiate( Resources.Load<RectTransform>( prefabName ) ) ;
-		if( cs ){
-			cs.SetParent( this.transform ) ;
-			cs.localPosition = new Vector3( 1270 , 0 , 0 ) ;
-			cs.localScale = Vector3.one ;
-			cs.name = "EyeshadowIcons" ;
-			m_eyeshadowIcons= cs ;
+		RectTransform eyeshadowIcons = GameObject.Instantiate( Resources.Load<RectTransform>( prefabName ) ) ;
+		if( eyeshadowIcons ){
+			eyeshadowIcons.SetParent( this.transform ) ;
+			eyeshadowIcons.localPosition = new Vector3( 1270 , 0 , 0 ) ;
+			eyeshadowIcons.localScale = Vector3.one ;
+			eyeshadowIcons.name = "EyeshadowIcons" ;
+			m_eyeshadowIcons= eyeshadowIcons ;
 			ToolIconButton[] tibs = m_eyeshadowIcons.GetComponentsInChildren<ToolIconButton>() ;
 			for( int i = 0 ; i < tibs.Length ; i ++ ){
 				ToolIconButton iBtn = tibs[i] ;
@@ -139,13 +139,13 @@ public class MakeupUIController : BaseView {
 		}
 		
 		prefabName = "FacepaintIcons_" + GameState.Instance.GetSubjectChar() ;
-		RectTransform fcs = GameObject.Instantiate( Resources.Load<RectTransform>( prefabName ) ) ;
-		if( fcs ){
-			fcs.SetParent( this.transform ) ;
-			fcs.localPosition = new Vector3( 1270 , 0 , 0 ) ;
-			fcs.localScale = Vector3.one ;
-			fcs.name = "FacepaintIcons" ;
-			m_facepaintIcons = fcs ;
+		RectTransform facepaintIcons = GameObject.Instantiate( Resources.Load<RectTransform>( prefabName ) ) ;
+		if( facepaintIcons ){
+			facepaintIcons.SetParent( this.transform ) ;
+			facepaintIcons.localPosition = new Vector3( 1270 , 0 , 0 ) ;
+			facepaintIcons.localScale = Vector3.one ;
+			facepaintIcons.name = "FacepaintIcons" ;
+			m_facepaintIcons = facepaintIcons ;
 			ToolIconButton[] tibs = m_facepaintIcons.GetComponentsInChildren<ToolIconButton>() ;
 			for( int i = 0 ; i < tibs.Length ; i ++ ){
 				ToolIconButton iBtn = tibs[i] ;
@@ -217,20 +217,20 @@ public class MakeupUIController : BaseView {
 	}
 	
 	public void ShowBenchToolAndHideOther( string showToolName , string hideToolName ){
-		Transform bench = TransformKit.findChild( m_bench , showToolName ) ;
+		Transform showTool = TransformKit.findChild( m_bench , showToolName ) ;
 		Transform hideTF = TransformKit.findChild( m_bench , hideToolName ) ;
 		
 		if(hideTF){
 			hideTF.gameObject.SetActive( false ) ;
 		}
 		
-		if( bench ){
-			bench.gameObject.SetActive( true ) ;
-			float y = bench.localPosition.y ;
+		if( showTool ){
+			showTool.gameObject.SetActive( true ) ;
+			float y = showTool.localPosition.y ;
 			// Drops the tool 220 units and tweens it back to its old y, so it appears to rise into
 			// place. At y 50 it starts at -170.
-			TransformKit.SetLocalPosY( bench , y - 220) ;
-			ShortcutExtensions.DOLocalMoveY(bench , y , 0.4f , false ) ;
+			TransformKit.SetLocalPosY( showTool , y - 220) ;
+			showTool.DOLocalMoveY(y , 0.4f , false ) ;
 		}
 	}
 	
@@ -241,18 +241,18 @@ public class MakeupUIController : BaseView {
 			float x = hideTF.localPosition.x ;
 			// Slides out relative to its current x, so calling this twice moves it 1000 units in
 			// total.
-			ShortcutExtensions.DOLocalMoveX(hideTF , x + 500.0f , 1.0f  , false ) ;
+			hideTF.DOLocalMoveX(x + 500.0f , 1.0f  , false ) ;
 		}
 	}
 
 	public void ShowSpaBenchRightTool( string showToolName , bool isShow ){
-		Transform bench = TransformKit.findChild( m_bench , showToolName ) ;
+		Transform showTool = TransformKit.findChild( m_bench , showToolName ) ;
 		// Stops any running slide first so the new one does not fight it.
-		bench.DOKill();
+		showTool.DOKill();
 
 		// 220 is the on-screen x and 1000 is off screen.
 		float x = isShow ? 220 : 1000;
-		bench.DOLocalMoveX(x , 0.6f , false).SetEase(Ease.InBack);
+		showTool.DOLocalMoveX(x , 0.6f , false).SetEase(Ease.InBack);
 	}
 	
 	public void ShowToolFinishTick( Transform tf ){
@@ -264,19 +264,19 @@ public class MakeupUIController : BaseView {
 	}
 	
 	public void ShowSpaBenchTool( string showToolName , string hideToolName ){
-		Transform spaBench = TransformKit.findChild( m_bench , showToolName ) ;
+		Transform showTool = TransformKit.findChild( m_bench , showToolName ) ;
 		Transform hideTF = TransformKit.findChild( m_bench , hideToolName ) ;
 		
 		if(hideTF){
 			hideTF.gameObject.SetActive( false ) ;
 		}
-		spaBench.gameObject.SetActive(true );
+		showTool.gameObject.SetActive(true );
 		
-		float y = spaBench.localPosition.y ;
+		float y = showTool.localPosition.y ;
 		// Same rise-in as ShowBenchToolAndHideOther. Here the tool must exist, because it is not
 		// null-checked.
-		TransformKit.SetLocalPosY( spaBench , y - 220) ;
-		ShortcutExtensions.DOLocalMoveY(spaBench , y , 0.4f , false ) ;
+		TransformKit.SetLocalPosY( showTool , y - 220) ;
+		showTool.DOLocalMoveY(y , 0.4f , false ) ;
 	}
 	
 	public IEnumerator SwitchMakeup(){

@@ -91,11 +91,11 @@ public class MakeupViewController : BaseView
         }
         if(GameManager.Instance.savedSubjectBg!=null)
         {
-            GameObject model = GameManager.Instance.savedSubjectBg;
-            model.transform.parent = transform.findChild(@"Bg");
-            model.transform.localScale = Vector3.one;
-            model.transform.localPosition = Vector3.zero;
-            model.SetActive(true);
+            GameObject subjectBg = GameManager.Instance.savedSubjectBg;
+            subjectBg.transform.parent = transform.findChild(@"Bg");
+            subjectBg.transform.localScale = Vector3.one;
+            subjectBg.transform.localPosition = Vector3.zero;
+            subjectBg.SetActive(true);
             
         }
         
@@ -127,7 +127,7 @@ public class MakeupViewController : BaseView
         MakeupManager.Instance.quanpingParticle.Play();
     }
 
-    private void ShowAnceFinishParticle(Vector3 pos)
+    private void ShowMakeupFinishParticle(Vector3 pos)
     {
         m_starBlinkParticle.transform.position = pos;
         m_starBlinkParticle.Play();
@@ -137,9 +137,7 @@ public class MakeupViewController : BaseView
 
     private void SetActiveTool(Transform tf, bool active = true, bool animate = false)
     {
-        // Only the Image raycast flag changes; the tool component and the animate flag are never
-        // used.
-        CollisionTriggerTool tool = tf.GetComponent<CollisionTriggerTool>();
+        // Only the Image raycast flag changes; the animate flag is never used.
         tf.GetComponent<Image>().raycastTarget = active;
     }
 

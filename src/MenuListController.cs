@@ -83,10 +83,10 @@ public class MenuListController : MonoBehaviour
 
 		// A missing key counts as sound on, so a first run starts unmuted. Only a stored 0 starts
 		// the toggle off.
-		int mute = PlayerPrefs.GetInt("audio", 1);
+		int audio = PlayerPrefs.GetInt("audio", 1);
 		// The toggle is set before the listener is added, so restoring the saved state plays no
 		// click and writes nothing back.
-		m_btnAudio.GetComponent<Toggle>().isOn = (mute == 1);
+		m_btnAudio.GetComponent<Toggle>().isOn = (audio == 1);
 		m_btnAudio.GetComponent<Toggle>().onValueChanged.AddListener(OnAudioButtonChange);
 		SetButtonHideInit();
 	}
@@ -353,14 +353,14 @@ public class MenuListController : MonoBehaviour
 	{
 	}
 
-	public void OnAudioButtonChange(bool flag)
+	public void OnAudioButtonChange(bool isOn)
 	{
 		GameAudio.Instance.PlayCommonButton();
 		// This sets isOn to the value that just raised the event. It does not raise the event
 		// again.
-		m_btnAudio.GetComponent<Toggle>().isOn = flag;
-		PlayerPrefs.SetInt("audio", flag ? 1 : 0);
-		AudioListener.volume = flag ? 1f : 0f;
+		m_btnAudio.GetComponent<Toggle>().isOn = isOn;
+		PlayerPrefs.SetInt("audio", isOn ? 1 : 0);
+		AudioListener.volume = isOn ? 1f : 0f;
 		// The setting is saved at once so the mute choice is not lost if the app is killed.
 		PlayerPrefs.Save();
 	}
