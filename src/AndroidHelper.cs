@@ -11,12 +11,12 @@ public class AndroidHelper {
 	/// These class names must match the Java classes packaged in the Android build, or the lookups
 	/// below fail at runtime.
 	/// </summary>
-	private static string _internalPkgName = "com.common.android.InternalInterfaceManager";
-	private static string _adsManagerPkgName = "com.common.android.ads.AdsManager";
-	private static string _analyticsManagerPkgName = "com.common.android.analyticscenter.AnalyticsManager";
-	private static string _permissionMangerPkgName = "com.common.android.permission.PermissionHelper";
-	private static string _moregameMangerPkgName = "com.common.android.moregame.MoreGames";
-	private static string _iapMangerPkgName = "com.common.android.iap.SSCIAPHelper";
+	private static string _internalClassName = "com.common.android.InternalInterfaceManager";
+	private static string _adsManagerClassName = "com.common.android.ads.AdsManager";
+	private static string _analyticsManagerClassName = "com.common.android.analyticscenter.AnalyticsManager";
+	private static string _permissionManagerClassName = "com.common.android.permission.PermissionHelper";
+	private static string _moregameManagerClassName = "com.common.android.moregame.MoreGames";
+	private static string _iapManagerClassName = "com.common.android.iap.SSCIAPHelper";
 
 
 	private AndroidJavaObject _androidJavaObj = null;
@@ -58,8 +58,7 @@ public class AndroidHelper {
 	public static AndroidJavaObject getObj ()
 	{
 		AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject _androidJavaObj = unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
-		return _androidJavaObj;
+		return unityPlayer.GetStatic<AndroidJavaObject> ("currentActivity");
 	}
 
 	/// <summary>
@@ -69,7 +68,7 @@ public class AndroidHelper {
 	public static AndroidJavaObject getInternalAndroidObject ()
 	{
 		if (_internalJavaObj == null) {
-			AndroidJavaClass javaClass  = new AndroidJavaClass (_internalPkgName);
+			AndroidJavaClass javaClass  = new AndroidJavaClass (_internalClassName);
 			_internalJavaObj = javaClass.GetStatic<AndroidJavaObject> ("instance");
 		}
 		return _internalJavaObj;
@@ -78,7 +77,7 @@ public class AndroidHelper {
 	public static AndroidJavaObject getAdsManagerAndroidObject ()
 	{
 		if (_adsManagerJavaObj == null) {
-			AndroidJavaClass javaClass  = new AndroidJavaClass (_adsManagerPkgName);
+			AndroidJavaClass javaClass  = new AndroidJavaClass (_adsManagerClassName);
 			_adsManagerJavaObj = javaClass.GetStatic<AndroidJavaObject> ("instance");
 		}
 		return _adsManagerJavaObj;
@@ -87,7 +86,7 @@ public class AndroidHelper {
 	public static AndroidJavaObject getAnalyticsManagerAndroidObject ()
 	{
 		if (_analyticsManagerJavaObj == null) {
-			AndroidJavaClass javaClass  = new AndroidJavaClass (_analyticsManagerPkgName);
+			AndroidJavaClass javaClass  = new AndroidJavaClass (_analyticsManagerClassName);
 			_analyticsManagerJavaObj = javaClass.GetStatic<AndroidJavaObject> ("instance");
 		}
 		return _analyticsManagerJavaObj;
@@ -96,7 +95,7 @@ public class AndroidHelper {
 	public static AndroidJavaObject getPermissionManagerAndroidObject ()
 	{
 		if (_permissonManagerJavaObj == null) {
-			AndroidJavaClass javaClass  = new AndroidJavaClass (_permissionMangerPkgName);
+			AndroidJavaClass javaClass  = new AndroidJavaClass (_permissionManagerClassName);
 			_permissonManagerJavaObj = javaClass.GetStatic<AndroidJavaObject> ("instance");
 		}
 		return _permissonManagerJavaObj;
@@ -105,7 +104,7 @@ public class AndroidHelper {
 	public static AndroidJavaObject getMoregamesManagerAndroidObject ()
 	{
 		if (_moregameManagerJavaObj == null) {
-			AndroidJavaClass javaClass  = new AndroidJavaClass (_moregameMangerPkgName);
+			AndroidJavaClass javaClass  = new AndroidJavaClass (_moregameManagerClassName);
 			_moregameManagerJavaObj = javaClass.GetStatic<AndroidJavaObject> ("instance");
 		}
 		return _moregameManagerJavaObj;
@@ -114,7 +113,7 @@ public class AndroidHelper {
 	public static AndroidJavaObject getIapManagerAndroidObject ()
 	{
 		if (_iapManagerJavaObj == null) {
-			AndroidJavaClass javaClass  = new AndroidJavaClass (_iapMangerPkgName);
+			AndroidJavaClass javaClass  = new AndroidJavaClass (_iapManagerClassName);
 			_iapManagerJavaObj = javaClass.GetStatic<AndroidJavaObject> ("instance");
 		}
 		return _iapManagerJavaObj;

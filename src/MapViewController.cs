@@ -56,10 +56,9 @@ public class MapViewController : BaseView {
 
     void LoadNextLv()
     {
-        int nextLv = m_NextLv;
         // Only levels 1 to 3 set a subject; 4 and 5 pass the tap filter but keep the previous
         // subject and map.
-        switch (nextLv)
+        switch (m_NextLv)
         {
             case 1:
                 GameState.Instance.SetSubject(GameState.Subject.Hard);
@@ -87,7 +86,7 @@ public class MapViewController : BaseView {
         container.localScale = Vector3.one * scaleTo;
         Vector3 starPos = new Vector3(star.position.x, star.position.y + 3f, 0);
         container.localScale = Vector3.one;
-        ShortcutExtensions.DOScale(container, scaleTo, 3f);
+        container.DOScale(scaleTo, 3f);
         // The camera moves only when a look target is set for this level, though it aims above the
         // star, not at that target.
         if (m_NextLv >= 1 && m_NextLv <= this.lvContainerPos.Length)
@@ -96,7 +95,7 @@ public class MapViewController : BaseView {
             if (lvContainerLook)
             {
                 Vector3 v = new Vector3(starPos.x, starPos.y, Camera.main.transform.position.z);
-                ShortcutExtensions.DOMove(Camera.main.transform, v, 3f);
+                Camera.main.transform.DOMove(v, 3f);
             }
         }
 
@@ -183,8 +182,8 @@ public class MapViewController : BaseView {
         Vector3 toPos = star.localPosition + new Vector3(0, 0.0002f, 0);
         if (star)
         {
-            ShortcutExtensions.DOKill(star);
-            ShortcutExtensions.DOLocalJump(star, toPos, 1, 2, 2f, false);
+            star.DOKill();
+            star.DOLocalJump(toPos, 1, 2, 2f, false);
 
             m_tapParticle.transform.position = star.position;
             m_tapParticle.Play();
@@ -254,8 +253,7 @@ public class MapViewController : BaseView {
         }
         else
         {
-            int lv = UnlockManager.currentMap;
-            m_groundScroll.SetPostionToLv(lv);
+            m_groundScroll.SetPostionToLv(UnlockManager.currentMap);
 
             yield return StartCoroutine(m_groundScroll.ScrollAuto());
         }

@@ -51,9 +51,6 @@ public class TALTANORAdsUnityAdapter {
 	/// </summary>
 	public Vector2 getBannerSize (int adType)
 	{
-		int backgroundWith = 0;
-		int backgroundHeight = 0;
-
-		return new Vector2 (backgroundWith, backgroundHeight);
+		return new Vector2 (0, 0);
 	}
 }
